@@ -1,0 +1,17 @@
+using System;
+using UnityEngine;
+using Boomlagoon.JSON;
+
+[Serializable]
+public class SevenDaysAward : MonoBehaviour
+{
+  public SevenDaysAward()
+  {
+  }
+
+  public virtual void OnClick()
+  {
+    // Opens the reward window through the shared instance's coroutine.
+    StartCoroutine(QianDaoJiangLiMessage.singleTon.openRewardWindow());
+  }
+}
