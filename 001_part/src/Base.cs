@@ -17,7 +17,7 @@ public class Base : Unit
         return UnityRuntimeServices.EmptyEnumerator;
     }
 
-    public override void Inti(int faction)
+    public virtual void Inti(int faction)
     {
     }
 
@@ -25,7 +25,7 @@ public class Base : Unit
     {
     }
 
-    public override void FixedUpdate()
+    public virtual void FixedUpdate()
     {
     }
 
@@ -36,18 +36,18 @@ public class Base : Unit
         if (lastAreaDamage != areaIndex)
         {
             lastAreaDamage = areaIndex;
-            return UnderAttack(damage, owner, pos, damageRadius, false, 0);
+            return UnderAttack(damage, owner, pos, damageRadius, false, 0, buff);
         }
         return 0;
     }
 
-    public override float UnderAttack(float damage, Unit owner, Vector3 pos, float damageRadius, bool needForce)
+    public virtual float UnderAttack(float damage, Unit owner, Vector3 pos, float damageRadius, bool needForce)
     {
-        return UnderAttack(damage, owner, pos, damageRadius, false, 0);
+        return UnderAttack(damage, owner, pos, damageRadius, false, 0, null);
 
     }
 
-    public override float UnderAttack(float damage, Unit owner, Vector3 pos, float damageRadius, bool needForce, float AP)
+    public override float UnderAttack(float damage, Unit owner, Vector3 pos, float damageRadius, bool needForce, float AP, PropAddDic buff)
     {
         // Damage after HP reaches zero returns 0, so the battle result starts only once.
         if (myHP > 0)

@@ -131,6 +131,14 @@ public partial class DataDictionaryForRandomEquip
 			this.myData.Remove(key);
 		}
 	}
+		/// <summary>
+		/// Trims the white space around a key or value, the "\r" of a CRLF line included.
+		/// </summary>
+		public virtual string DealString(string str)
+	{
+		return str.Trim();
+	}
+
 			public Dictionary<string, string> myData;
 			public TextAsset myText;
 	public DataDictionaryForRandomEquip()

@@ -23,7 +23,7 @@ public class DetailSwipeCleanButton : MonoBehaviour
         if (myContainer.activeSelf != needDisplay) myContainer.SetActive(needDisplay);
         // The collider follows visibility, so a hidden button cannot receive OnClick.
         collider.enabled = needDisplay;
-        myLabel.text = "冷却" + GlobalFormulaForEquipSystem.floatToTime2(LevelManager.swipeTimeLeft);
+        myLabel.text = "冷却" + GlobalFormulaForEquipSystem.floatToTime2((float)LevelManager.swipeTimeLeft);
 
 
     }

@@ -123,7 +123,7 @@ public class DuoBaoManager : MonoBehaviour
         // below shows the not-started text.
         if (Timer.freewar > 0)
         {
-            CDLabel.text = LocLang.GetLocString("DuoBao_CDTime") + " " + GlobalFormulaForEquipSystem.floatToTime(Timer.freewar);
+            CDLabel.text = LocLang.GetLocString("DuoBao_CDTime") + " " + GlobalFormulaForEquipSystem.floatToTime((float)Timer.freewar);
         }
         else
         {

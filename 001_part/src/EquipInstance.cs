@@ -1,4 +1,3 @@
-using Assets.Script;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

@@ -37,7 +37,7 @@ public class EqupipPriceDisplayer : MonoBehaviour
 			// Countdown shows only while the free draw is still pending and no first-draw discount
 			// is available.
 			if(Timer.singleTon.freegacha>0&&BlackMarketManager.equipHaveFirstDraw[myIndex]<=0){
-				myFreeGachaLabel.text=GlobalFormulaForEquipSystem.GetACutFormString(freeOnce)+ GlobalFormulaForEquipSystem.floatToTime(Timer.singleTon.freegacha)   ;
+				myFreeGachaLabel.text=GlobalFormulaForEquipSystem.GetACutFormString(freeOnce)+ GlobalFormulaForEquipSystem.floatToTime((float)Timer.singleTon.freegacha)   ;
 			}else
 				myFreeGachaLabel.text=string.Empty;
 		}

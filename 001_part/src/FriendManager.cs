@@ -351,6 +351,14 @@ public class FriendManager : MonoBehaviour {
 		return rList;
 	}
 	
+	//use: turn one player's hash, its id under "uid", into the friend class
+	public FriendData HashToFriend (Hashtable hash)
+	{
+		FriendData temp = new FriendData ();
+		temp.ImportFriendDataNew (hash ["uid"] as string, hash);
+		return temp;
+	}
+
 	public void  RemoveFriendFromCache ( FriendData fd )
 	{
 		this.helpersCache.Remove (fd);

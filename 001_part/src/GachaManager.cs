@@ -3,7 +3,6 @@ using System.Collections;
 
 using System.Collections.Generic;
 
-using Procurios.Public;
 
 /// <summary>
 /// Keeps one persistent instance across scenes; the lucky-draw item list and download counters are

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Procurios.Public;
 using System.Collections.Generic;
 
 /// <summary>
@@ -17,6 +16,7 @@ public class GlobalOption : MonoBehaviour
     public string forcePlayerId = "";
     public string playerIdTitle = "";
 	public static ServerData selectServer;
+	public static Camera playerCanvasCamera;
     public static bool enableBloom;
     public static bool suckerDevice;
     public static bool leftPad;

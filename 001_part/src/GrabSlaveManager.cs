@@ -311,7 +311,7 @@ public class GrabSlaveManager : MonoBehaviour
 							if(isHaveSlave[i])
 							{
 								FriendData slaveData = FriendManager.singleTon.HashToFriend(slaveInfo[i]);
-								slaveProperties[i].text = "Lv."+slaveData.userLevel+" "+slaveData.userName;
+								slaveProperties[i].text = "Lv."+slaveData.level+" "+slaveData.nickName;
 								zhuaLaoGongBtn[i].SetActive(false);
 								slaveStatus[i].gameObject.SetActive(true);
 								slaveFactoryPics[i].SetActive(true);
@@ -621,7 +621,7 @@ public class GrabSlaveManager : MonoBehaviour
 		WWWForm form = new WWWForm();
 
 		NetDataHash resultHash = new NetDataHash();
-		yield return StartCoroutine(NetDatatransformer.singleTon.SendData(servicePath,form, resultHash));
+		yield return StartCoroutine(NetDatatransformer.singleTon.SendData(servicePath,form, resultHash, true));
 		
 	}
 	

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Procurios.Public;
 
 [System.Serializable]
 public class HeadTextData

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Procurios.Public;
 
 [System.Serializable]
 public class HeadTextItem : MonoBehaviour

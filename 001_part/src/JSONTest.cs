@@ -26,7 +26,7 @@ public class JSONTest : MonoBehaviour
 		this.textBefore = GUI.TextField(new Rect(0, 0, Screen.width, 0.45f * Screen.height), this.textBefore);
 		if (GUI.Button(new Rect(0, 0.45f * Screen.height, 0.5f * Screen.width, 0.1f * Screen.height), "Parse"))
 		{
-			Hashtable ht = JSONUtils.ParseJSON(this.textBefore);
+			Hashtable ht = JSON.ParseJSON(this.textBefore);
 			Debug.Log("Keys : " + ht.Keys.Count);
 			foreach (DictionaryEntry key in ht)
 			{

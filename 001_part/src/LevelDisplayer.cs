@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime;
-using SmartFoxClientAPI;
 using Boo.Lang.Runtime;
 using UnityEngine;
 using Mathf=UnityEngine.Mathf;

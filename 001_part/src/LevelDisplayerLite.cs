@@ -1,6 +1,5 @@
 using System;
 using System.Runtime;
-using SmartFoxClientAPI;
 using Boo.Lang.Runtime;
 using UnityEngine;
 using Mathf=UnityEngine.Mathf;

@@ -725,8 +725,8 @@ public class PartManagementManager : MonoBehaviour
 		k = 0;
 		for(i=0;i<disassembleParts.Count;i++)
 		{
-			j+= disassembleParts[i].GetExpProvide();
-			k += disassembleParts[i].GetMoneyForExp();
+			j = (int)( j + disassembleParts[i].GetExpProvide() );
+			k = (int)( k + disassembleParts[i].GetMoneyForExp() );
 		}
 		
 		disassembleConformInfo.text = string.Empty;
@@ -798,8 +798,8 @@ public class PartManagementManager : MonoBehaviour
 		k = 0;
 		for(i=0;i<disassembleParts.Count;i++)
 		{
-			j += disassembleParts[i].GetExpProvide();
-			k += disassembleParts[i].GetMoneyForExp();
+			j = (int)( j + disassembleParts[i].GetExpProvide() );
+			k = (int)( k + disassembleParts[i].GetMoneyForExp() );
 		}
 		
 		// Money is taken locally first; if the player cannot pay, nothing is sent to the server.

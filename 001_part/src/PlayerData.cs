@@ -76,6 +76,7 @@ public class PlayerData : MonoBehaviour
 	public float				playerBattleEnergyMax;
 	public int					playerMoney;
 	public int					playerGem;
+	public int					guildPerk;
 	public int					playerBR;
 	public int					playerBRLast;	
 	public int					playerSupportBR;
@@ -1541,6 +1542,21 @@ public class PlayerData : MonoBehaviour
 				playerParts.Add(equipList[i]);
 			}
 		}
+	}
+	
+	/// <summary>
+	/// The four labour rooms of a base/user_info content: occupy_data's "jian1" to "jian4", each the
+	/// captive's player hash with its occupy fields, null for an empty room.
+	/// </summary>
+	public Hashtable[] HashToCaptureTank(Hashtable content)
+	{
+		Hashtable occupyData = content["occupy_data"] as Hashtable;
+		Hashtable[] rooms = new Hashtable[4];
+		for(int j=0;j<rooms.Length;j++)
+		{
+			rooms[j] = occupyData["jian"+(j+1)] as Hashtable;
+		}
+		return rooms;
 	}
 	
 	public EquipInstance GetAEquip(string id)

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityScript.Lang;
+using Array = UnityScript.Lang.Array;
 
 [Serializable]
 public class ReportItem

@@ -318,13 +318,13 @@ public class StaticUIManager : MonoBehaviour
 			playerLevelBar.fillAmount = 1;
 			xpStat.text = "-/-";
 		}
-		foo = Mathf.Floor(PlayerData.singleTon.playerEnergy);
+		foo = Mathf.Floor((float)PlayerData.singleTon.playerEnergy);
 		foo2 = Mathf.Floor(PlayerData.singleTon.playerEnergyMax);
 		fuelStat.text = string.Empty + foo +"/" + foo2;
 		// Min clamps the fill at 1 when energy goes above its max.
 		fuelBar.fillAmount = Mathf.Min(1,foo/foo2);
 
-		foo = Mathf.Floor(PlayerData.singleTon.playerBattleEnergy);
+		foo = Mathf.Floor((float)PlayerData.singleTon.playerBattleEnergy);
 		foo2 = Mathf.Floor(PlayerData.singleTon.playerBattleEnergyMax);
 		spBar.fillAmount = Mathf.Min(1,foo/foo2);
 
@@ -389,9 +389,9 @@ public class StaticUIManager : MonoBehaviour
 			PlayerData.singleTon.playerXpChange = 0;
 		}
 		
-		if(lastFuel != Mathf.Floor(PlayerData.singleTon.playerEnergy))
+		if(lastFuel != Mathf.Floor((float)PlayerData.singleTon.playerEnergy))
 			FuelChanged();
-		if(lastAmmo != Mathf.Floor(PlayerData.singleTon.playerBattleEnergy))
+		if(lastAmmo != Mathf.Floor((float)PlayerData.singleTon.playerBattleEnergy))
 			AmmoChanged();
 		if(lastBadge != PlayerData.singleTon.playerBadge)
 			BadgeChanged();

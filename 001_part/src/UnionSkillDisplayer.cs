@@ -1,7 +1,6 @@
 using System;
 using Boo.Lang.Runtime;
 using UnityEngine;
-using Boo.Lang.Runtime.DynamicDispatching;
 using UnityScript;
 using UnityScript.Lang;
 

@@ -18,6 +18,12 @@ public class UnionSupportData
 	
 	public int curMoney;
 
+	// Level 0 is locked, as UnionSkillDisplayer shows it.
+	public virtual string curState
+	{
+		get { return curLevel == 0 ? "Locked" : "Unlocked"; }
+	}
+
 	public virtual void IntiData(Hashtable hash)
 	{
 		int num = int.Parse(hash["maxlv"] as string);

@@ -152,7 +152,7 @@ public class WeaponUpgradeManager : MonoBehaviour {
 		       
 		if(GUI.Button(new Rect(10,10,150,100), "Test new eq"))
 		{
-			EquipInstance tmp = RandomEquipManager.CreatAEquip(GameStuff.GetRandom(0,7), 0 , 100);
+			EquipInstance tmp = RandomEquipManager.CreatAEquip(UnityEngine.Random.Range(0,7), 0 , 100);
 			
 			AddAEquipToBackpack(tmp);
 		}

@@ -49,7 +49,7 @@ public class shenQingDisplayer : MonoBehaviour
         // unionMemberMax for its level.
         if (PlayerUnionData.singleTon.playerUnionMembersCount + dongTai.singleTon.myTempAddUnionPlayerMembersCount >= PlayerUnionData.singleTon.unionMemberMax[PlayerUnionData.singleTon.playerUnionLevel])
         {
-            PopupManager.SetCallBack((Action)(null), string.Empty);
+            PopupManager.SetCallBack(null, string.Empty);
             PopupManager.CallPopupOneButton(string.Empty, LocLang.GetLocString("yao_gongHuiShangXian"), LocLang.GetLocString("yao_queDing"));
         }
         else
