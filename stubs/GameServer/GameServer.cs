@@ -1,7 +1,7 @@
 // Stand-in of the game's HTTP servers (master, game, notice, language pack): an HttpListener on 127.0.0.1 that answers
-// each request path with the reply set for it — by the caller, or from a folder of files named after the path
-// ("sys/servers/" -> sys/servers.json, "static/cli/ZCExtLang.txt" -> static/cli/ZCExtLang.txt) — and {"rc":"0"}
-// otherwise. It stores and computes nothing; it keeps each request's path and form fields for the caller to read.
+// each request path with the reply set for it by the caller, else, when it serves a reply folder, the file named after
+// the path ("sys/servers/" -> sys/servers.json, "static/cli/ZCExtLang.txt" -> static/cli/ZCExtLang.txt) or 404 Not
+// Found, else {"rc":"0"}. It stores and computes nothing; it keeps each request's path and form fields for the caller.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -69,7 +69,10 @@ public class GameServer : IDisposable
 				form[Uri.UnescapeDataString(kv[0].Replace('+', ' '))] = kv.Length > 1 ? Uri.UnescapeDataString(kv[1].Replace('+', ' ')) : "";
 			}
 			lock (requests) requests.Add(new Request { path = path, form = form });
-			var bytes = Encoding.UTF8.GetBytes(ReplyFor(path));
+			Console.WriteLine("game server: " + path + " " + string.Join("&", form.Select(f => f.Key + "=" + f.Value)));
+			string reply = ReplyFor(path);
+			if (reply == null) context.Response.StatusCode = 404;
+			var bytes = Encoding.UTF8.GetBytes(reply ?? "");
 			context.Response.ContentType = "text/plain; charset=utf-8";
 			context.Response.OutputStream.Write(bytes, 0, bytes.Length);
 			context.Response.Close();
@@ -79,10 +82,10 @@ public class GameServer : IDisposable
 	string ReplyFor(string path)
 	{
 		lock (replies) if (replies.TryGetValue(path, out var set)) return set;
-		if (folder != null)
-			foreach (var file in new[] { Path.Combine(folder, path), Path.Combine(folder, path + ".json") })
-				if (File.Exists(file)) return File.ReadAllText(file);
-		return "{\"rc\":\"0\"}";
+		if (folder == null) return "{\"rc\":\"0\"}";
+		foreach (var file in new[] { Path.Combine(folder, path), Path.Combine(folder, path + ".json") })
+			if (File.Exists(file)) return File.ReadAllText(file);
+		return null;
 	}
 
 	public void Dispose() { listener.Close(); }

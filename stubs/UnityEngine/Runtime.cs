@@ -34,7 +34,11 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
+		// The exception and the frame it was thrown in.
+		public static void LogException(Exception exception)
+		{
+			Console.WriteLine("Exception: " + exception.GetType().Name + ": " + exception.Message + " " + (exception.StackTrace ?? "").Split('\n')[0].Trim());
+		}
 	}
 
 	public class YieldInstruction { }
