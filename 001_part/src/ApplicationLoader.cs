@@ -113,6 +113,7 @@ public class ApplicationLoader : MonoBehaviour
 		UICamera.noFuckingControl = true;
 		yield return StartCoroutine(StartLoading());
 		Time.timeScale = 1;
+		if (StrengthenManager.singleTon!=null)
 		StrengthenManager.singleTon.BackFromStrengthen();
 		Application.LoadLevel(levelIndex);
 	}

@@ -121,9 +121,15 @@ public class ServerSelectManager : MonoBehaviour
 		}
 
 		// Keys with null or empty names are dropped; a duplicate key keeps only the last
-		// ServerData in serverDic.
+		// ServerData in serverDic. A retry lays the list out afresh.
 		serverKeyList.Clear();
 		serverDic.Clear();
+		recentKeyList.Clear();
+		serverSelectRootOffset = 0;
+		foreach(ServerSelectButton button in serverSelectRoot.GetComponentsInChildren<ServerSelectButton>())
+		{
+			Destroy(button.gameObject);
+		}
 		foreach(ServerData i in serverListForTest)
 		{
 			if(string.IsNullOrEmpty(i.key) == false)

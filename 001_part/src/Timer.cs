@@ -74,12 +74,10 @@ public virtual void  Start ()
 
 public virtual void  Update ()
 {
-	if(Application.loadedLevelName=="Start"||Application.loadedLevelName=="donghua") return;
-	
-	// lastRealTime is not advanced in the skipped scenes. The first delta after leaving them spans
-	// the whole stay, so energy, buffs and cooldowns catch up in one frame.
 	deltaRealTime=(float)(Time.realtimeSinceStartup-lastRealTime);
 	lastRealTime=Time.realtimeSinceStartup;
+	if(Application.loadedLevelName=="Start"||Application.loadedLevelName=="donghua") return;
+	
 	if(PlayerData.singleTon)
 	{
 

@@ -44,7 +44,7 @@ public class GameServer : IDisposable
 		new Thread(Serve) { IsBackground = true }.Start();
 	}
 
-	/// <summary>Sets the reply for a path, given as the code builds it ("user/login/").</summary>
+	/// <summary>Sets the reply for a path, given as the code builds it ("user/login/"); null answers 404 Not Found.</summary>
 	public void Reply(string path, string body) { lock (replies) replies[path.Trim('/')] = body; }
 
 	/// <summary>The requests received so far, oldest first.</summary>

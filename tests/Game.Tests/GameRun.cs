@@ -1,0 +1,45 @@
+using System;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// One run of the game as a job sees it: a fresh engine and saved prefs, the game-server stand-in with the addresses
+/// pointed at it, and the start's first scene.
+/// </summary>
+public sealed class GameRun : IDisposable
+{
+	public readonly GameServer server = new GameServer();
+
+	public GameRun()
+	{
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		Boot.PointAddressesAt(server.Url);
+	}
+
+	/// <summary>The server list of one game server, "s1" named Alpha, at this stand-in.</summary>
+	public string ServerList { get { return "{\"v\":\"1\",\"s1\":{\"game\":\"127.0.0.1:" + server.port + "\",\"sfs\":\"127.0.0.1:9933\",\"name\":\"Alpha\",\"new\":\"1\"}}"; } }
+
+	/// <summary>Creates the start's objects and runs frames until the server list is laid out.</summary>
+	public void Start(string serverList = null)
+	{
+		server.Reply("sys/servers/", serverList ?? ServerList);
+		Boot.CreateFirstScene();
+		Engine.RunUntil(() => ServerSelectManager.singleTon.curServerData != null, 50);
+	}
+
+	/// <summary>Taps a GameObject as NGUI does.</summary>
+	public static void Tap(Component button) { button.SendMessage("OnClick"); }
+
+	/// <summary>The text of the popup on screen, or null.</summary>
+	public static string PopupText
+	{
+		get
+		{
+			var popup = PopupManager.singleTon.curDisPlayObj;
+			return popup ? popup.GetComponentsInChildren<UILabel>().First(l => l.name == "textLabel").text : null;
+		}
+	}
+
+	public void Dispose() { server.Dispose(); }
+}
