@@ -13,6 +13,7 @@ namespace UnityEngine
 		readonly byte[] data;
 		public TextAsset() : this(new byte[0]) { }
 		internal TextAsset(byte[] data) { this.data = data; }
+		public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text)) { }
 		public string text { get { return Encoding.UTF8.GetString(data); } }
 		public byte[] bytes { get { return data; } }
 	}
