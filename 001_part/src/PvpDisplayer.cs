@@ -60,7 +60,7 @@ public class PvpDisplayer : MonoBehaviour
 			
 			// Reward keys are "min-max" rank ranges such as "1-10", and the first range that
 			// contains the rank sets the label. With no match the label stays empty.
-			foreach(DictionaryEntry enteray in FriendManager.singleTon.newResultReward)
+			foreach(DictionaryEntry enteray in FriendManager.singleTon.newResultReward ?? new Hashtable())
 			{	
 				// A key without "-" makes IndexOf return -1, and Substring then throws.
 				int min = int.Parse(enteray.Key.ToString().Substring(0 , enteray.Key.ToString().IndexOf("-")));
@@ -105,7 +105,7 @@ public class PvpDisplayer : MonoBehaviour
 		
 		infoLabel2.text = string.Empty;
 		
-		foreach(DictionaryEntry enteray in FriendManager.singleTon.newResultReward)
+		foreach(DictionaryEntry enteray in FriendManager.singleTon.newResultReward ?? new Hashtable())
 		{	
 			int min = int.Parse(enteray.Key.ToString().Substring(0 , enteray.Key.ToString().IndexOf("-")));
 			int max = int.Parse(enteray.Key.ToString().Substring(enteray.Key.ToString().IndexOf("-") + 1));
