@@ -1,5 +1,6 @@
 // The start's first scene, "Start": the objects the Unity player loads at launch, set in their plainest form.
 // The start and the tests create the game through this one list.
+using System.Linq;
 using UnityEngine;
 
 public static class Boot
@@ -29,7 +30,7 @@ public static class Boot
 		Engine.Spawn<AudioManager>();
 		Engine.Spawn<TurtManager>().myLessons.Add(new TurtLesson());
 		Engine.Spawn<LevelManager>();
-		Engine.Spawn<RandomEquipManager>();
+		CreateRandomEquipManager();
 		Engine.Spawn<FriendManager>();
 		Engine.Spawn<ItemManager>();
 		Engine.Spawn<ShopManager>();
@@ -47,12 +48,49 @@ public static class Boot
 		Engine.Spawn<DirtyChecker>();
 		Engine.Spawn<AwardDisplayer>();
 		Engine.Spawn<ReportUIManager>();
-		Engine.Spawn<StaticUIManager>();
+		var staticUI = Engine.Spawn<StaticUIManager>(false);
+		staticUI.giftTodayDiaplayer = Part<DailyGiftDisplayer>(staticUI, false);
+		staticUI.giftTomorrowDisplayer = Part<DailyGiftDisplayer>(staticUI, false);
+		staticUI.sceneTitleData.Add(new ScenesTitleData { sceneName = "Menu", buttomType = 0 });
+		staticUI.buttomButtonsGroup = new[] { new GameObject("buttomButtons0") };
+		staticUI.buttomButtonsGroup[0].transform.parent = staticUI.downObject.transform;
+		staticUI.popupPrefab = Part<PopupMoneyText>(staticUI, false);
+		staticUI.popupPrefab.myTF = staticUI.popupPrefab.transform;
+		staticUI.gameObject.SetActive(true);
 		Engine.Spawn<UCGameEventListener>();
 		Engine.Spawn<SFSLobbyEventListener>();
 		Engine.Spawn<GameStart>();
 		var select = Engine.Spawn<ServerSelectManager>();
 		select.serverSelectButtonPrefab = Engine.Prefab<ServerSelectButton>();
+	}
+
+	/// <summary>
+	/// The equipment catalog with its inspector values: the base types and the stats they show, a colour, icon frame and
+	/// shard frame per rarity (0 to 4), and the exp each level needs. Instantiated, so Awake reads them as in the scene.
+	/// </summary>
+	static void CreateRandomEquipManager()
+	{
+		var equip = Engine.Prefab<RandomEquipManager>();
+		string[] tiny = { "damage1_mul", "HP_mul", "Armor_add", "prc1_add", "Speed_add", "firerate1_mul", "range1_add" };
+		equip.baseDatas = new[] { BaseType("Chassic", "BuildCost", "damage1", "HP", "Armor", "prc1", "Speed", "firerate1", "range1", "Dps"),
+			BaseType("1Shell", tiny), BaseType("2Engine", tiny), BaseType("3Armor", tiny), BaseType("4Radio", tiny), BaseType("Driver", tiny) };
+		equip.rarityColor = new[] { Color.white, Color.green, new Color(0.25f, 0.5f, 1), new Color(0.75f, 0.25f, 1), new Color(1, 0.5f, 0) };
+		equip.rarityIconBg = equip.rarityIconShardBg = Enumerable.Repeat<Texture>(new Texture2D(1, 1), 5).ToArray();
+		equip.levelNeedExp = Enumerable.Range(0, 21).Select(level => level * 100).ToArray();
+		Object.Instantiate(equip);
+	}
+
+	static BaseEquipData BaseType(string key, params string[] props)
+	{
+		return new BaseEquipData { key = key, basicProps = props.Select(prop => new BaseProp { key = prop, displayAsRate = prop.EndsWith("_mul") }).ToArray() };
+	}
+
+	/// <summary>A part of a manager that its inspector names: a child object of the manager with T.</summary>
+	static T Part<T>(Component owner, bool active) where T : Component
+	{
+		var part = Engine.Spawn<T>(active);
+		part.transform.parent = owner.transform;
+		return part;
 	}
 
 	static void CreatePopupManager()

@@ -60,9 +60,8 @@ public class AdvanceEquipData
 		if(hash.ContainsKey("maxelv"))
 		{
 			evolutionLevelMax = (int)float.Parse(hash["maxelv"] as string);
-			// Covers levels 0 through maxelv inclusive. A missing sk entry adds null so the list
-			// stays aligned with the level, but an unknown buff key is skipped and later entries
-			// shift down.
+			// Covers levels 0 through maxelv inclusive. A missing sk entry or an unknown buff key
+			// adds null so the list stays aligned with the level.
 			for(int i = 0; i <= evolutionLevelMax; i++)
 			{
 				if(hash.ContainsKey("sk" + i))
@@ -70,6 +69,7 @@ public class AdvanceEquipData
 					
 					if(!RandomEquipManager.singleTon.eBuffDic.ContainsKey(hash["sk"+i] as string))
 					{
+						eBuff.Add(null);
 						continue;
 					}
 					

@@ -2181,10 +2181,6 @@ public class PlayerData : MonoBehaviour
 		{
 			StartCoroutine(ApplicationLoader.singleTon.LoadLevel("UnitAssembly"));
 		}
-		else
-		{
-			webConfigReady=false;
-		}
 		
 	}
 	

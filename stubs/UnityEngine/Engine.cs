@@ -95,6 +95,7 @@ namespace UnityEngine
 		{
 			foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
 			objects.Clear(); kept.Clear(); routines.Clear(); invocations.Clear(); doomed.Clear(); toStart.Clear(); levels.Clear();
+			Resources.assets.Clear();
 			pendingLevel = null; pendingLoad = null;
 			Application.loadedLevelName = ""; Application.loadedLevel = 0;
 			Time.frameCount = 0; Time.time = Time.realtimeSinceStartup = Time.timeSinceLevelLoad = Time.deltaTime = Time.unscaledDeltaTime = 0f;
@@ -105,17 +106,17 @@ namespace UnityEngine
 		/// <summary>
 		/// Does what loading a scene does for one object: a GameObject with T, whose null public fields of an engine or
 		/// NGUI type get blank objects, whose null fields of a project type get the scene's object of that type, and whose
-		/// null public arrays and lists become empty; then Awake and OnEnable run.
+		/// null public arrays and lists become empty; then, unless the scene holds it inactive, Awake and OnEnable run.
 		/// </summary>
-		public static T Spawn<T>() where T : Component { return Make<T>(false); }
+		public static T Spawn<T>(bool active = true) where T : Component { return Make<T>(false, active); }
 
 		/// <summary>
 		/// A prefab, as a scene's inspector holds one: a GameObject with T, outside the scene (no messages, not found),
 		/// with blank objects and empty arrays in its null public fields as Spawn gives; its Instantiate copies are live.
 		/// </summary>
-		public static T Prefab<T>() where T : Component { return Make<T>(true); }
+		public static T Prefab<T>() where T : Component { return Make<T>(true, true); }
 
-		static T Make<T>(bool asset) where T : Component
+		static T Make<T>(bool asset, bool active) where T : Component
 		{
 			var go = new GameObject(typeof(T).Name);
 			go.activeSelfValue = false;
@@ -139,7 +140,7 @@ namespace UnityEngine
 					value = Object.FindObjectOfType(t);
 				if (value != null) f.SetValue(main, value);
 			}
-			go.SetActive(true);
+			go.SetActive(active);
 			return main;
 		}
 
