@@ -57,9 +57,25 @@ public class ServerSelectManager : MonoBehaviour
 		byte[] rawData = form.data;
 		headers["enctype"] = "multipart/form-data";
 		
+		// The language pack is loaded first, so the list's labels show its wording.
+		Debug.Log ("临时的加载网络语言包逻辑");
+		WWW w = new WWW(GlobalOption.loclangExt);
+		yield return w;
+		if(string.IsNullOrEmpty(w.error))
+		{
+			LocLang.singleTon.ImportDic(w.text, true);
+		}
+		else
+		{
+			//显示本地错误弹窗，重新连接
+			Debug.LogError("加载临时语言包失败");
+			PopupManager.SetCallBack(gameObject, "RetryServerList");//默认连不上主服务器再次发起的方法
+			PopupManager.CallPopupOneButton(string.Empty,LocLang.GetLocString("StartGame_MasterServerError"), LocLang.GetLocString("_Retry"));
+		}
+
 		PopupManager.SetCallBack(null,string.Empty);
 		PopupManager.CallAsshole(LocLang.GetLocString("StartGame_GetServers"));
-		WWW w = new WWW(GlobalOption.masterServerAd + "sys/servers/",rawData,headers);
+		w = new WWW(GlobalOption.masterServerAd + "sys/servers/",rawData,headers);
 		yield return w;
 		// On failure the retry popup calls RetryServerList, which runs this whole coroutine again,
 		// language pack included.
@@ -81,22 +97,6 @@ public class ServerSelectManager : MonoBehaviour
 		else
 		{
 			//显示本地错误弹窗，重新连接
-			PopupManager.SetCallBack(gameObject, "RetryServerList");//默认连不上主服务器再次发起的方法
-			PopupManager.CallPopupOneButton(string.Empty,LocLang.GetLocString("StartGame_MasterServerError"), LocLang.GetLocString("_Retry"));
-		}
-
-		// The language pack is loaded even when the server list request failed.
-		Debug.Log ("临时的加载网络语言包逻辑");
-		w = new WWW(GlobalOption.loclangExt);
-		yield return w;
-		if(string.IsNullOrEmpty(w.error))
-		{
-			LocLang.singleTon.ImportDic(w.text, true);
-		}
-		else
-		{
-			//显示本地错误弹窗，重新连接
-			Debug.LogError("加载临时语言包失败");
 			PopupManager.SetCallBack(gameObject, "RetryServerList");//默认连不上主服务器再次发起的方法
 			PopupManager.CallPopupOneButton(string.Empty,LocLang.GetLocString("StartGame_MasterServerError"), LocLang.GetLocString("_Retry"));
 		}

@@ -39,7 +39,7 @@ public class LocLang : MonoBehaviour {
 	
 	//echanging 的内容同样有效
 	public void ImportDic(string content,bool checkDup){		
-		string[] lines=Regex.Split(content,"\n",RegexOptions.IgnoreCase);
+		string[] lines=Regex.Split(content,"\r?\n",RegexOptions.IgnoreCase);
 		int ii;
 		for(ii=0;ii<lines.Length;ii++){
 			if(lines[ii].Length>0){
