@@ -99,6 +99,7 @@ public static class Boot
 		manager.prefabOneButton = Template<PopupOneButton>(manager).gameObject;
 		manager.prefabTwoButtons = Template<PopupTwoButtons>(manager).gameObject;
 		manager.prefabAssHole = Template<PopupAssHole>(manager).gameObject;
+		manager.backGround.AddComponent<UIPlayTween>();
 	}
 
 	/// <summary>A popup template: an inactive copy under the manager's prefab root, answering to it.</summary>

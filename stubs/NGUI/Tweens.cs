@@ -1,4 +1,4 @@
-// Stand-in of NGUI's tweens (UITweener, TweenPosition, TweenScale, TweenAlpha, TweenColor): while enabled, a tween
+// Stand-in of NGUI's tweens (UITweener, TweenPosition, TweenScale, TweenAlpha, TweenColor, UIPlayTween): while enabled, a tween
 // moves its factor toward its end over its duration, one step a frame, applies it, and at the end stops and sends
 // callWhenFinished to eventReceiver with itself.
 using UnityEngine;
@@ -73,4 +73,13 @@ public class TweenAlpha : UITweener
 		if (widget != null) widget.color = new Color(widget.color.r, widget.color.g, widget.color.b, alpha);
 		else if (panel != null) panel.alpha = alpha;
 	}
+}
+
+/// <summary>
+/// NGUI's UIPlayTween as the popup background holds it (disable after reverse): "Play" false hides its object; the
+/// stand-in has no fade, so at once.
+/// </summary>
+public class UIPlayTween : MonoBehaviour
+{
+	public void Play(bool forward) { if (!forward) gameObject.SetActive(false); }
 }
