@@ -288,9 +288,8 @@ public class DartDeliveryManager : MonoBehaviour
             goBtns[1].SetActive(true);
         }
         surplusAssaultTimes.text = (resultHash.hash["cur_rob_times"] as string) + "/" + (resultHash.hash["max_rob_times"] as string);
-        // The character just before "/" is read as the remaining raid count. This is a single
-        // digit, so only a count of 0 through 9 is compared correctly.
-        if (benRiCiShu == 0 && surplusAssaultTimes.text.Substring(surplusAssaultTimes.text.IndexOf("/") - 1, 1) == "0")
+        // The text before "/" is read as the remaining raid count.
+        if (benRiCiShu == 0 && surplusAssaultTimes.text.Substring(0, surplusAssaultTimes.text.IndexOf("/")) == "0")
         {
             WarningManager.RemoveWarning("escort");
         }
@@ -440,7 +439,7 @@ public class DartDeliveryManager : MonoBehaviour
                 // When no raids remain, the list panel is swapped for panel 1 by calling back into
                 // this method with (1, 1). That call does not recurse again because only case 0
                 // does this check.
-                if (surplusAssaultTimes.text.Substring(surplusAssaultTimes.text.IndexOf("/") - 1, 1) == "0")
+                if (surplusAssaultTimes.text.Substring(0, surplusAssaultTimes.text.IndexOf("/")) == "0")
                 {
                     RefreshInterface(1, 1);
                 }
@@ -505,6 +504,7 @@ public class DartDeliveryManager : MonoBehaviour
             progressBarPic.fillAmount = (float)0;
             transportIsFinish = false;
             PlayerPrefs.SetInt("isFinish", 0);
+            PlayerPrefs.DeleteKey("jinDu");
             PlayerPrefs.Save();
         }
     }
