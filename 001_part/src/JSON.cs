@@ -17,8 +17,7 @@ public class JSON : MonoBehaviour {
 		var stack = new Stack();
 		UnityScript.Lang.Array array = null;
 		var QUOTE = '"';
-		// Quote characters toggle string mode with no escape handling, so a \" inside a string
-		// ends it.
+		// Quote characters toggle string mode; a backslash escape inside a string is decoded.
 		var inString = false;
 		var inProp = false;
 		var stringBuffer = "";
@@ -26,6 +25,7 @@ public class JSON : MonoBehaviour {
 		// retVal.
 		var inverted = false;
 		var prop = "";
+		json = json.Trim();
 		
 		for (var i = 1; i < json.Length - 1; i++) {
 			
@@ -42,7 +42,19 @@ public class JSON : MonoBehaviour {
 					stringBuffer = "";
 				}
 			} else if (inString) {
+				if (c == '\\') {
+					c = json[++i];
+					if (c == 'u') {
+						c = (char)Convert.ToInt32(json.Substring(i + 1, 4), 16);
+						i += 4;
+					} else if (c == 'n') c = '\n';
+					else if (c == 't') c = '\t';
+					else if (c == 'r') c = '\r';
+					else if (c == 'b') c = '\b';
+					else if (c == 'f') c = '\f';
+				}
 				stringBuffer += c;
+			} else if (char.IsWhiteSpace(c)) {
 			} else if (c == '{') {
 				if (inverted) {
 					retVal = new Hashtable();
