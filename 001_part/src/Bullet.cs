@@ -112,8 +112,8 @@ public class Bullet : MonoBehaviour
 			return;
 		}
 			
-		// owner must not be null here, even though the direct-hit path later passes myOwner, which
-		// this method never sets.
+		// owner must not be null here; the direct-hit path passes it on as myOwner.
+		myOwner=owner;
 		playerSide=owner.playerSide;
 		myDamage=damage;
 		

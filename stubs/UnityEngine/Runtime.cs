@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine's runtime services: Time (a simulated clock the Engine advances), Debug (prints the log),
-// Application (levels switch through the Engine), PlayerPrefs (kept in a file), Resources (reads the Resources folder),
+// Application (levels switch through the Engine), PlayerPrefs (kept in a file), Resources (reads the Resources folder and the prefabs a caller registers),
 // and plain holders for Screen, Input, SystemInfo and QualitySettings.
 using System;
 using System.Collections.Generic;
@@ -155,9 +155,13 @@ namespace UnityEngine
 			return Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(f => f, StringComparer.Ordinal).FirstOrDefault();
 		}
 
+		/// <summary>Engine assets that are no files (prefabs), by path, as a caller registers them.</summary>
+		public static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static Object Load(string path, Type type)
 		{
+			if (assets.TryGetValue(path, out var asset) && type.IsInstanceOfType(asset)) return asset;
 			var file = FindFile(path);
 			Object found = file != null ? FromFile(file) : null;
 			if (found != null && type.IsInstanceOfType(found)) return found;
