@@ -37,7 +37,7 @@ public static class Boot
 		Engine.Spawn<SupportManager>();
 		Engine.Spawn<MissionManager>();
 		Engine.Spawn<GiftManager>();
-		Engine.Spawn<WarningManager>();
+		Engine.Spawn<WarningManager>().sensiveScene = "NewSearch";
 		Engine.Spawn<IconManager>();
 		Engine.Spawn<GachaManager>();
 		Engine.Spawn<IapManager>().myRoot.SetActive(false);

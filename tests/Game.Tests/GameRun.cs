@@ -28,6 +28,20 @@ public sealed class GameRun : IDisposable
 		Engine.RunUntil(() => ServerSelectManager.singleTon.curServerData != null, 50);
 	}
 
+	/// <summary>The login reply's fields that the login reads without a check.</summary>
+	public const string Profile = "\"time\":\"2024-05-01-10-00-00\",\"uid\":\"u1\",\"token\":\"t1\",\"pkg_size\":[\"60\",\"80\",\"20\"],"
+		+ "\"elo\":[\"0\",\"0\"],\"tanks\":{},\"chips\":{},\"tchips\":{},\"tollgate\":{},\"skills\":{},\"tutorial\":\"\",\"mopup_cd\":\"0\",\"dailyaward\":{\"recv\":\"true\",\"acc\":\"1\",\"daily\":[\"1\",\"2\"]}";
+
+	/// <summary>Starts, logs in with the profile and these fields (a field given again wins), and runs until "Menu" is loaded.</summary>
+	public void LogIn(string fields)
+	{
+		GlobalOption.playerUdid = "dev1";
+		Start();
+		server.Reply("user/login/", "{" + Profile + "," + fields + "}");
+		Tap(Engine.Spawn<GameStartButton>());
+		Engine.RunUntil(() => Application.loadedLevelName == "Menu", 200);
+	}
+
 	/// <summary>Taps a GameObject as NGUI does.</summary>
 	public static void Tap(Component button) { button.SendMessage("OnClick"); }
 
