@@ -27,7 +27,7 @@ public static class Boot
 		Engine.Spawn<Timer>();
 		Engine.Spawn<ApplicationLoader>();
 		CreatePopupManager();
-		Engine.Spawn<AudioManager>();
+		CreateAudioManager();
 		Engine.Spawn<TurtManager>().myLessons.Add(new TurtLesson());
 		Engine.Spawn<LevelManager>();
 		CreateRandomEquipManager();
@@ -91,6 +91,21 @@ public static class Boot
 		var part = Engine.Spawn<T>(active);
 		part.transform.parent = owner.transform;
 		return part;
+	}
+
+	/// <summary>
+	/// The sounds and music: five effect sources (ButtonSound plays 4 by default), each with a clip and a 0.2 s cooldown,
+	/// six tracks (a battle picks 2 to 5), and track 0 for the start scene.
+	/// </summary>
+	static void CreateAudioManager()
+	{
+		var audio = Engine.Spawn<AudioManager>();
+		audio.myAudio = Enumerable.Range(0, 5).Select(i => Part<AudioSource>(audio, true)).ToArray();
+		foreach (var source in audio.myAudio) source.clip = new AudioClip();
+		audio.myAudioMinBlank = Enumerable.Repeat(0.2f, 5).ToArray();
+		audio.myAudioCurBlank = new float[5];
+		audio.musicList = Enumerable.Range(0, 6).Select(i => new AudioClip()).ToArray();
+		audio.levelMusicAutoPlayList = new[] { 0 };
 	}
 
 	static void CreatePopupManager()

@@ -9,7 +9,7 @@ public class DamageNumOption : MonoBehaviour {
 	/// show.
 	/// </summary>
 	public string CSDamageOn = "Damage Text : ON{l}伤害数值 : 开启";
-	public string CSDamageOff = "Damage Trxt : OFF{l}伤害数值 : 关闭";
+	public string CSDamageOff = "Damage Text : OFF{l}伤害数值 : 关闭";
 		
 	/// <summary>
 	/// The choice is saved at once, and Update refreshes the text every frame.

@@ -13,6 +13,7 @@ public class LangOption : MonoBehaviour {
 		if(GlobalOption.langIndex > 1){
 			GlobalOption.langIndex = 0;
 		}
+		LocLang.SetLang(GlobalOption.langIndex);
 		GlobalOption.SaveAll();
 	}
 	
