@@ -371,12 +371,9 @@ public class UnityAssemblyManager : MonoBehaviour
 
 	public virtual IEnumerator ApplyColor(){
 		// Money is taken only once the VIP check passes, because && stops at the first false.
-		if(PlayerData.singleTon.CheckVIP(newColor.vipNeed)&&PlayerData.singleTon.AddOrConsumeMoney(newColor.cost)){
+		if(PlayerData.singleTon.CheckVIP(newColor.vipNeed)&&PlayerData.singleTon.AddOrConsumeMoney(-newColor.cost)){
 			WWWForm form=new WWWForm();
 			NetDataHash resultHash=new NetDataHash();
-			// The colour is set locally before the request; it is set again only if the reply is
-			// valid.
-			curUnitEditing.SetColorMask(newColor);
 			form.AddField("tank_id",curUnitIndex);
 			form.AddField("coat_id",newColor.key);
 			yield return StartCoroutine(NetDatatransformer.singleTon.SendData("equip/set_coat/",form,resultHash,true));
