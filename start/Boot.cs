@@ -5,9 +5,10 @@ using UnityEngine;
 
 public static class Boot
 {
-	/// <summary>Points the addresses the code fixes at the game-server stand-in's base address.</summary>
+	/// <summary>Points the addresses the code fixes at the game-server stand-in's base address; the chat-server stand-in gets the lobby the game joins.</summary>
 	public static void PointAddressesAt(string baseUrl)
 	{
+		Sfs2X.ChatServer.CreateRoom("BasicExamples", "TheLobby");
 		GlobalOption.masterServerAd = baseUrl;
 		GlobalOption.noticeAd = baseUrl + "sys/notice/";
 		GlobalOption.loclangExt = baseUrl + "static/cli/ZCExtLang.txt";
@@ -41,8 +42,10 @@ public static class Boot
 		Engine.Spawn<IconManager>();
 		Engine.Spawn<GachaManager>();
 		Engine.Spawn<IapManager>().myRoot.SetActive(false);
-		Engine.Spawn<ChatManager>();
-		Engine.Spawn<PlayerUnionData>();
+		var chat = Engine.Prefab<ChatManager>();
+		chat.dirtyWordTextAsset = new TextAsset("badword");
+		Object.Instantiate(chat);
+		Engine.Spawn<PlayerUnionData>().playerUnionId = "";
 		Engine.Spawn<QianDaoJiangLiMessage>();
 		Engine.Spawn<ChongJiJiangLiMessage>();
 		Engine.Spawn<DirtyChecker>();

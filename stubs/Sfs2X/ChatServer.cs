@@ -12,10 +12,11 @@ namespace Sfs2X
 		internal static List<User> users = new List<User>();
 		private static int lastId;
 
-		/// <summary>Adds a room to a zone, as the server's configuration does; users can join only existing rooms.</summary>
+		/// <summary>Adds a room to a zone, unless it is there, as the server's configuration does; users can join only existing rooms.</summary>
 		public static void CreateRoom(string zoneName, string roomName)
 		{
-			Rooms(zoneName).Add(new Room { Name = roomName });
+			if (!Rooms(zoneName).Exists(room => room.Name == roomName))
+				Rooms(zoneName).Add(new Room { Name = roomName });
 		}
 
 		internal static List<Room> Rooms(string zoneName)
