@@ -25,7 +25,7 @@ public static class Boot
 		Engine.Spawn<LocLang>();
 		Engine.Spawn<PlayerData>();
 		Engine.Spawn<NetDatatransformer>();
-		Engine.Spawn<Timer>();
+		Engine.Spawn<Timer>().playerBuffs = new[] { new Buff { key = "BUFF3", leftTime = "0" }, new Buff { key = "BUFF4", leftTime = "0" } };
 		Engine.Spawn<ApplicationLoader>();
 		CreatePopupManager();
 		CreateAudioManager();
