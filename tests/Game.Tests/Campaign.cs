@@ -21,6 +21,8 @@ public static class Campaign
 	/// <summary>Loads the tank catalog and the campaigns as the config pull does.</summary>
 	public static void Load(string stage = "{\"1\":{\"name\":\"Normandy\"}}", string tollgate = null)
 	{
+		LevelManager.tg_sp_cost = 6;
+		LevelManager.tg_pve_gem = 20;
 		RandomEquipManager.singleTon.ImportNewAdvancedData(JSON.ParseJSON(Tanks), new Hashtable());
 		LevelManager.singleTon.IntiUnitDataFromWeb(JSON.ParseJSON(Tanks));
 		LevelManager.singleTon.IntiCampainDataFromWeb(JSON.ParseJSON(stage));
@@ -28,7 +30,7 @@ public static class Campaign
 		LevelManager.singleTon.CheckPlayable();
 	}
 
-	/// <summary>The player's units as login imports them, one "TK-A" per slot, and the default formation.</summary>
+	/// <summary>The player's units as login imports them, one "TK-A" per slot, the default formation, room for 100 parts of each kind and 100 industry points.</summary>
 	public static void Army(int count)
 	{
 		string parts = "", tanks = "";
@@ -40,6 +42,40 @@ public static class Campaign
 		PlayerData.singleTon.playerParts = RandomEquipManager.ImportEquips(JSON.ParseJSON("{" + parts + "}"));
 		PlayerData.singleTon.playerUnits = PlayerData.ImportUnits(JSON.ParseJSON("{" + tanks + "}"), PlayerData.singleTon.playerParts, 12);
 		PlayerData.singleTon.playerUnitsBattleArrangeStr = "0{n}1{n}2{n}3{n}5{n}6{n}7{n}8{n}9{n}4";
+		PlayerData.singleTon.playerBackPackExtend = new[] { 100, 100, 100 };
+		PlayerData.singleTon.playerIpFromNet = 100;
+	}
+
+	/// <summary>Inactive child objects of a prefab or scene object, as its inspector lists them.</summary>
+	public static GameObject[] Children(Component owner, int count)
+	{
+		var children = new GameObject[count];
+		for (int i = 0; i < count; i++)
+		{
+			children[i] = new GameObject(owner.name + i);
+			children[i].transform.parent = owner.transform;
+			children[i].SetActive(false);
+		}
+		return children;
+	}
+
+	/// <summary>The tutorial pointer a card or row carries, off until a tutorial step turns it on.</summary>
+	public static TurtPosReporter Reporter(Component owner)
+	{
+		var reporter = owner.gameObject.AddComponent<TurtPosReporter>();
+		reporter.enabled = false;
+		reporter.myIndex = "";
+		reporter.myMulitIndex = new string[0];
+		reporter.helpObjs = new GameObject[0];
+		return reporter;
+	}
+
+	/// <summary>A helper row as the helper lists instantiate it.</summary>
+	public static BattleAllieDisplayer HelperRow()
+	{
+		var row = Asset<BattleAllieDisplayer>();
+		row.myReporter = Reporter(row);
+		return row;
 	}
 
 	/// <summary>A prefab of T, as an inspector holds one; its myTF, if it has one, is its own transform.</summary>
