@@ -48,7 +48,9 @@ public static class Boot
 		Engine.Spawn<PlayerUnionData>().playerUnionId = "";
 		Engine.Spawn<QianDaoJiangLiMessage>();
 		Engine.Spawn<ChongJiJiangLiMessage>();
-		Engine.Spawn<DirtyChecker>();
+		var dirtyChecker = Engine.Prefab<DirtyChecker>();
+		dirtyChecker.dirtyWordTextAsset = new TextAsset("badword");
+		Object.Instantiate(dirtyChecker);
 		Engine.Spawn<AwardDisplayer>();
 		Engine.Spawn<ReportUIManager>();
 		var staticUI = Engine.Spawn<StaticUIManager>(false);
