@@ -119,14 +119,29 @@ public static class Boot
 		manager.prefabOneButton = Template<PopupOneButton>(manager).gameObject;
 		manager.prefabTwoButtons = Template<PopupTwoButtons>(manager).gameObject;
 		manager.prefabAssHole = Template<PopupAssHole>(manager).gameObject;
+		manager.prefabEquipDisplayer = Template<PopupEquipDisplayer>(manager).gameObject;
+		manager.prefabEquipDisplayer.AddComponent<BoxCollider>();
+		manager.prefabUseTwoItem = Template<PopupUseTwoItems>(manager).gameObject;
+		manager.prefabBuyItem = Template<PopupBuyItem>(manager).gameObject;
 		manager.backGround.AddComponent<UIPlayTween>();
 	}
 
-	/// <summary>A popup template: an inactive copy under the manager's prefab root, answering to it.</summary>
+	/// <summary>
+	/// A popup template: an inactive copy under the manager's prefab root, answering to it. Each button label (but1Label,
+	/// but2Label...) sits on its button, which sends the label's text to the popup.
+	/// </summary>
 	static T Template<T>(PopupManager manager) where T : Component
 	{
 		var template = Engine.Prefab<T>();
 		template.GetType().GetField("manager").SetValue(template, manager);
+		foreach (var field in typeof(T).GetFields().Where(f => f.Name.StartsWith("but") && f.FieldType == typeof(UILabel)))
+		{
+			var button = new GameObject(field.Name.Replace("Label", "")).AddComponent<ButtonMessageSender>();
+			button.transform.parent = template.transform;
+			button.myMidget = template.gameObject;
+			button.myLabel = (UILabel)field.GetValue(template);
+			button.myLabel.transform.parent = button.transform;
+		}
 		template.transform.parent = manager.prefabRoot;
 		return template;
 	}

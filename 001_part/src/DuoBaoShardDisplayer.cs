@@ -130,8 +130,8 @@ public class DuoBaoShardDisplayer : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Sends the combine request for this shard index; on success shows the first new equip, adds
-	/// all of them to the player and rebuilds the shard view.
+	/// Sends the combine request for this shard index; on success shows the first new equip (the
+	/// request path has already added them to the player) and rebuilds the shard view.
 	/// </summary>
 	public virtual IEnumerator  ConfirmChange (){
 		WWWForm form = new WWWForm ();
@@ -149,8 +149,6 @@ public class DuoBaoShardDisplayer : MonoBehaviour {
 			{
 				PopupManager.SetCallBack(null, "");
 				PopupManager.CallEquipDisplayer(newEqArray[0], "OK");
-				
-				PlayerData.singleTon.AddEquipList(newEqArray);
 			}
 			
 			DuoBaoManager.singleTon.GotoShardShow2();
