@@ -59,6 +59,7 @@ public class ExchangeShardDisplayer : MonoBehaviour
 		
 		// The leading 0 or 1 in the object name makes rows that can already be combined sort ahead
 		// of the rest.
+		Update();
 		if(totalCount >= needCount)
 			this.gameObject.name = "0" +shard.myShardType.GetRarityString(true);
 		else
