@@ -130,8 +130,8 @@ public class PopupManager : MonoBehaviour
     }
     public static bool IsDisplaying()
     {
-        // The background stays active after the last pop, because only its "Play" message is sent
-        // with false. This can report true with an empty queue.
+        // After the last pop the background's "Play" message is sent with false, and its tween
+        // hides it.
         if (singleTon)
             return singleTon.backGround.activeInHierarchy;
         return false;

@@ -33,7 +33,7 @@ public class PopupUseTwoItems : MonoBehaviour
 		messageSent = true;
 		// count was captured at Reflesh. Zero turns the button into a purchase.
 		if ( count > 0 )
-			StartCoroutine( ItemManager.singleTon.UseItem(myKey, false) );
+			ItemManager.singleTon.StartCoroutine( ItemManager.singleTon.UseItem(myKey, false) );
 		else{
 			ItemManager.singleTon.PlayerWantToBuyItem(myKey, false);
 		}
@@ -47,7 +47,7 @@ public class PopupUseTwoItems : MonoBehaviour
 		
 		messageSent = true;
 		if ( count2 > 0 )
-			StartCoroutine( ItemManager.singleTon.UseItem(myKey2, false) );
+			ItemManager.singleTon.StartCoroutine( ItemManager.singleTon.UseItem(myKey2, false) );
 		else{
 			ItemManager.singleTon.PlayerWantToBuyItem(myKey2, false);
 		}
