@@ -406,6 +406,8 @@ public class LevelData
         enemyRangeBonus = float.Parse(hash["range"] as string);
         enemyHpBonus = float.Parse(hash["hp"] as string);
         enemySpeedBonus = float.Parse(hash["speed"] as string);
+        enemyAttackBonuses = new float[] { enemyAttackBonus, enemyAttackBonus, enemyAttackBonus };
+        enemyHpBonuses = new float[] { enemyHpBonus, enemyHpBonus, enemyHpBonus };
         // Event levels may have several phases, each with its own enemy string. Missing phases
         // reuse the last one found, which can come from an earlier level.
         bossLevelLv = int.Parse(hash["lv"] as string);
