@@ -290,10 +290,10 @@ public class EliteLevelManager : MonoBehaviour
                 //now update attacker data to our data
                 GlobalOption.gameMode = 6;
                 GlobalOption.selectedFriend=allie; 
+
+
+                StartCoroutine(ApplicationLoader.singleTon.LoadLevel("MainGame"));
             }
-
-
-            StartCoroutine(ApplicationLoader.singleTon.LoadLevel("MainGame"));
             // Set so this screen knows, on return, that the player is coming back from a battle.
             backFromBattle = true;
         }
