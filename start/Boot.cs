@@ -123,6 +123,8 @@ public static class Boot
 		manager.prefabEquipDisplayer.AddComponent<BoxCollider>();
 		manager.prefabUseTwoItem = Template<PopupUseTwoItems>(manager).gameObject;
 		manager.prefabBuyItem = Template<PopupBuyItem>(manager).gameObject;
+		manager.prefabMultiButtons = Template<PopupMultiButtons>(manager).gameObject;
+		manager.prefabMultiLineInput = Template<PopupMulitLine>(manager).gameObject;
 		manager.backGround.AddComponent<UIPlayTween>();
 	}
 
