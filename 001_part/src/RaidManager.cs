@@ -288,7 +288,7 @@ public class RaidManager : MonoBehaviour
 	public IEnumerator ToBattle(FriendData allie)
 	{
 		// The energy cost is consumed before the server call; if the call fails the energy is not
-		// given back and the battle scene still loads.
+		// given back.
 		if(PlayerData.singleTon.AddOrConsumeEnergy(-GlobalOption.selectedLevel.levelEnergyCost))
 		{
 			WWWForm form = new WWWForm();	
@@ -321,8 +321,8 @@ public class RaidManager : MonoBehaviour
 				GlobalOption.gameMode = 2;		
 				// Also runs when allie is null, clearing any helper picked earlier.
 				GlobalOption.selectedFriend = allie;
+				StartCoroutine(ApplicationLoader.singleTon.LoadLevel("MainGame"));							
 			}
-			StartCoroutine(ApplicationLoader.singleTon.LoadLevel("MainGame"));							
 			// Set after the scene load starts, so the flag is in place when the raid screen is
 			// entered again.
 			backFromBattle = true;
