@@ -171,7 +171,7 @@ public class J21UnitAssemblyTests
 			PlayerData.singleTon.playerMoney = 50;
 			assembly.SendMessage("ApplyColor");
 			Engine.RunUntil(() => false, 20);
-			Assert.Equal("金币不足", GameRun.PopupText);
+			Assert.Equal(LocLang.GetLocString("Iap_MoneyLowInfo"), GameRun.PopupText);
 			Assert.Null(run.server.Last("equip/set_coat/"));
 
 			PopupManager.singleTon.ButtonTap("");
