@@ -24,11 +24,7 @@ public class J11BattleResultTests
 		result.stars = Enumerable.Range(0, 3).Select(i => Engine.Spawn<TweenScale>().gameObject).ToArray();
 		result.winBoardSpriteName = new[] { "Win_en", "Win_cn" };
 		result.loseBoardSpriteName = new[] { "Lose_en", "Lose_cn" };
-		var window = Campaign.Asset<AwardWindow>();
-		window.textLabel = new[] { Engine.Spawn<UILabel>(), Engine.Spawn<UILabel>() };
-		window.gameObject.SetActive(false);
-		AwardDisplayer.singleTon.windowPrefab = window;
-		AwardDisplayer.singleTon.itemPrefab = Engine.Prefab<GenricIcon>();
+		Campaign.AwardWindow();
 		result.StartCoroutine(Finish(result, win));
 		Engine.RunUntil(() => AwardDisplayer.singleTon.curWindow || Application.loadedLevelName == "LevelSelect", 100);
 		return result;
