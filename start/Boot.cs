@@ -125,6 +125,8 @@ public static class Boot
 		manager.prefabBuyItem = Template<PopupBuyItem>(manager).gameObject;
 		manager.prefabMultiButtons = Template<PopupMultiButtons>(manager).gameObject;
 		manager.prefabMultiLineInput = Template<PopupMulitLine>(manager).gameObject;
+		manager.prefabMultiButtons = Template<PopupMultiButtons>(manager).gameObject;
+		manager.prefabMultiLineInput = Template<PopupMulitLine>(manager).gameObject;
 		manager.backGround.AddComponent<UIPlayTween>();
 	}
 

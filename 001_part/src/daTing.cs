@@ -264,13 +264,13 @@ public class daTing : MonoBehaviour
 			PlayerUnionData.singleTon.playerUnionAlmsCD=float.Parse(resultHash.hash["next"] as string);
 			
 			
-			var value=int.Parse((PlayerUnionData.unionConfigAlms[num.ToString()] as Hashtable)["dkp"] as string );	
+			var value=int.Parse((PlayerUnionData.unionConfigAlms[num.ToString()] as Hashtable)["exp"] as string );	
 			var myUnionDKP=PlayerUnionData.singleTon.playerUnionExp;
 			var type=int.Parse((PlayerUnionData.unionConfigSupply[level] as Hashtable)["guild"] as string);
 			
 			
-			// The level-up is predicted from the old exp plus this option's dkp, compared with the
-			// current level's threshold. For example, exp 900 plus dkp 150 against a threshold of
+			// The level-up is predicted from the old exp plus this option's exp, compared with the
+			// current level's threshold. For example, exp 900 plus exp 150 against a threshold of
 			// "1000" gives 1050 >= 1000, so LV+1 is shown with the next level's threshold.
 			if(value+myUnionDKP>=type){
 				
