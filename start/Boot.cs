@@ -125,8 +125,7 @@ public static class Boot
 		manager.prefabBuyItem = Template<PopupBuyItem>(manager).gameObject;
 		manager.prefabMultiButtons = Template<PopupMultiButtons>(manager).gameObject;
 		manager.prefabMultiLineInput = Template<PopupMulitLine>(manager).gameObject;
-		manager.prefabMultiButtons = Template<PopupMultiButtons>(manager).gameObject;
-		manager.prefabMultiLineInput = Template<PopupMulitLine>(manager).gameObject;
+		manager.prefabUnionInverse = Template<PopupUnionInverse>(manager).gameObject;
 		manager.backGround.AddComponent<UIPlayTween>();
 	}
 
