@@ -7,7 +7,7 @@ public class J11BattleResultTests
 {
 	/// <summary>
 	/// The end of a campaign battle on level 1_1: the result board with its stars, and the start's award displayer with
-	/// the window and icon prefabs; the board plays, then the result is sent and the award window opens.
+	/// the window and icon prefabs; the game has stopped, the board plays, then the result is sent and the award window opens.
 	/// </summary>
 	static BattleResultManager End(GameRun run, string reply, bool win)
 	{
@@ -20,6 +20,7 @@ public class J11BattleResultTests
 		GlobalOption.selectedLevel = LevelManager.singleTon.myLevelDic["1_1"];
 		GlobalOption.selectedLevelDiffcult = 0;
 		GameManager.starRank = 2;
+		Time.timeScale = 0;
 		var result = Engine.Spawn<BattleResultManager>();
 		result.stars = Enumerable.Range(0, 3).Select(i => Engine.Spawn<TweenScale>().gameObject).ToArray();
 		result.winBoardSpriteName = new[] { "Win_en", "Win_cn" };
