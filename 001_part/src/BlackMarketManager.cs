@@ -152,14 +152,6 @@ public class BlackMarketManager : MonoBehaviour
 		}
 		// Empty buySign means the charge failed, so no request is sent.
 		if ((!string.IsNullOrEmpty(buySign))) {
-			// A free first draw is used up before the cooldown timer, so one draw never consumes
-			// both.
-			if (equipHaveFirstDraw[levelIndex] > 0)
-				--equipHaveFirstDraw[levelIndex];
-			else
-				if (((levelIndex == 2) && (!(Timer.singleTon.freegacha > 0))))
-					Timer.singleTon.freegacha = Timer.singleTon.freegachaCd;
-
 			var form = new WWWForm();
 			form.AddField("type", buySign);
 			NetDataHash resultHash = new NetDataHash();
@@ -168,6 +160,14 @@ public class BlackMarketManager : MonoBehaviour
 				newEqArray = RandomEquipManager.ImportEquips(resultHash.hash["parts"] as Hashtable);
 			else
 				yield break;
+
+			// A free first draw is used up before the cooldown timer, so one draw never consumes
+			// both.
+			if (equipHaveFirstDraw[levelIndex] > 0)
+				--equipHaveFirstDraw[levelIndex];
+			else
+				if (((levelIndex == 2) && (!(Timer.singleTon.freegacha > 0))))
+					Timer.singleTon.freegacha = Timer.singleTon.freegachaCd;
 
 			// The server must return exactly the number paid for; otherwise player data is flagged
 			// via DataSuck.
@@ -256,8 +256,8 @@ public class BlackMarketManager : MonoBehaviour
 
 	public IEnumerator  RefleshPlayerShop ()
 	{
-		// Popup is held open while offers load and released by CancelAsshole at the end; a failed
-		// request leaves it open.
+		// Popup is held open while offers load and released by CancelAsshole at the end, or when
+		// the request fails.
 		PopupManager.SetCallBack(null, string.Empty);
 		PopupManager.CallAsshole(string.Empty);
 		buyItemRoot.gameObject.SetActive(false);
@@ -271,8 +271,10 @@ public class BlackMarketManager : MonoBehaviour
 			yield return StartCoroutine(NetDatatransformer.singleTon.SendData("lucky/status/", form, resultHash, false));
 			if (resultHash.isValid)
 				GachaManager.singleTon.IntiPlayerShop(resultHash.hash);
-			else
+			else {
+				PopupManager.CancelAsshole();
 				yield break;
+			}
 
 			foreach (Transform child in buyItemRoot) {
 				if (child.name.Contains("Limit")) {
