@@ -39,14 +39,17 @@ public static class Boot
 		Engine.Spawn<MissionManager>();
 		Engine.Spawn<GiftManager>();
 		Engine.Spawn<WarningManager>().sensiveScene = "NewSearch";
-		Engine.Spawn<IconManager>();
+		var icons = Engine.Spawn<IconManager>(false);
+		icons.itemIcons = Enumerable.Range(0, 7).Select(i => (Texture)new Texture2D(1, 1)).ToArray();
+		icons.gameObject.SetActive(true);
+		Part<GenricIcon>(icons, true);
 		Engine.Spawn<GachaManager>();
 		Engine.Spawn<IapManager>().myRoot.SetActive(false);
 		var chat = Engine.Prefab<ChatManager>();
 		chat.dirtyWordTextAsset = new TextAsset("badword");
 		Object.Instantiate(chat);
 		Engine.Spawn<PlayerUnionData>().playerUnionId = "";
-		Engine.Spawn<QianDaoJiangLiMessage>();
+		CreateSignIn();
 		Engine.Spawn<ChongJiJiangLiMessage>();
 		var dirtyChecker = Engine.Prefab<DirtyChecker>();
 		dirtyChecker.dirtyWordTextAsset = new TextAsset("badword");
@@ -61,6 +64,7 @@ public static class Boot
 		staticUI.buttomButtonsGroup[0].transform.parent = staticUI.downObject.transform;
 		staticUI.popupPrefab = Part<PopupMoneyText>(staticUI, false);
 		staticUI.popupPrefab.myTF = staticUI.popupPrefab.transform;
+		staticUI.giftTitleStr = Enumerable.Repeat("", 13).ToArray();
 		staticUI.gameObject.SetActive(true);
 		Engine.Spawn<UCGameEventListener>();
 		Engine.Spawn<SFSLobbyEventListener>();
@@ -88,6 +92,27 @@ public static class Boot
 	static BaseEquipData BaseType(string key, params string[] props)
 	{
 		return new BaseEquipData { key = key, basicProps = props.Select(prop => new BaseProp { key = prop, displayAsRate = prop.EndsWith("_mul") }).ToArray() };
+	}
+
+	/// <summary>
+	/// The seven-day sign-in window, closed: per day a button (sprite with a collider and its buttonSelect), the button's
+	/// label and the day's label. Its reward icon slots (IconList) are set by whoever gives the day rewards (config).
+	/// </summary>
+	static void CreateSignIn()
+	{
+		var signIn = Engine.Spawn<QianDaoJiangLiMessage>();
+		signIn.myCamera.SetActive(false);
+		signIn.buttonBG = new UISprite[7];
+		signIn.buttonLabel = new UILabel[7];
+		signIn.dayLabel = new UILabel[7];
+		for (int day = 0; day < 7; day++)
+		{
+			signIn.buttonBG[day] = Part<UISprite>(signIn.myCamera.transform, true);
+			signIn.buttonBG[day].gameObject.AddComponent<BoxCollider>();
+			signIn.buttonBG[day].gameObject.AddComponent<buttonSelect>().dayValue = day + 1;
+			signIn.buttonLabel[day] = Part<UILabel>(signIn.buttonBG[day], true);
+			signIn.dayLabel[day] = Part<UILabel>(signIn.myCamera.transform, true);
+		}
 	}
 
 	/// <summary>A part of a manager that its inspector names: a child object of the manager with T.</summary>

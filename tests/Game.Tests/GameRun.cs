@@ -32,11 +32,11 @@ public sealed class GameRun : IDisposable
 	public const string Profile = "\"time\":\"2024-05-01-10-00-00\",\"uid\":\"u1\",\"token\":\"t1\",\"pkg_size\":[\"60\",\"80\",\"20\"],"
 		+ "\"elo\":[\"0\",\"0\"],\"tanks\":{},\"chips\":{},\"tchips\":{},\"tollgate\":{},\"skills\":{},\"tutorial\":\"\",\"mopup_cd\":\"0\",\"dailyaward\":{\"recv\":\"true\",\"acc\":\"1\",\"daily\":[\"1\",\"2\"]}";
 
-	/// <summary>Starts, logs in with the profile and these fields (a field given again wins), and runs until "Menu" is loaded.</summary>
+	/// <summary>Starts unless started, logs in with the profile and these fields (a field given again wins), and runs until "Menu" is loaded.</summary>
 	public void LogIn(string fields)
 	{
 		GlobalOption.playerUdid = "dev1";
-		Start();
+		if (!PlayerData.singleTon) Start();
 		server.Reply("user/login/", "{" + Profile + "," + fields + "}");
 		Tap(Engine.Spawn<GameStartButton>());
 		Engine.RunUntil(() => Application.loadedLevelName == "Menu", 200);
