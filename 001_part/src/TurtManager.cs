@@ -603,7 +603,7 @@ public class TurtManager : MonoBehaviour
           StartCoroutine_Auto(AutoDoSth(tempStr));
           selfTurt.gameObject.SetActive(false);
         }
-        if(myLessons[curLessonIndex].autoComplete)
+        else if(myLessons[curLessonIndex].autoComplete)
         {
           tempStr = myLessons[curLessonIndex].myIndex;
           ReportTurtComplete(tempStr);
