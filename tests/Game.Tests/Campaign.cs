@@ -11,7 +11,7 @@ public static class Campaign
 	/// <summary>One tank model, "TK-A", as the config's "part" table lists it, and as the enemy unit "TK-A".</summary>
 	public const string Tanks = "{\"TK-A\":{\"grade\":\"1\",\"hp\":\"1000\",\"amr\":\"50\",\"spd\":\"5\",\"rpm\":\"90\",\"leading\":\"10\",\"dmg1\":\"100\",\"spd1\":\"2\",\"prc1\":\"50\",\"rpm1\":\"90\",\"rg1\":\"30\"}}";
 
-	/// <summary>Level "1_1" of campaign "1", with the keys a level needs; extra is added to its fields.</summary>
+	/// <summary>One level of the config's "tollgate" table, with the keys a level needs; extra is added to its fields.</summary>
 	public static string Level(string key, string name, string extra = "")
 	{
 		return "\"" + key + "\":{\"name\":\"" + name + "\",\"enemy0\":\"TK-A\",\"land\":\"0\",\"length\":\"1\",\"level\":\"1\",\"range\":\"1\",\"speed\":\"1\",\"attack\":\"1,1,1\",\"hp\":\"1,1,1\",\"icon\":\"i\","
