@@ -50,7 +50,7 @@ public static class Boot
 		Object.Instantiate(chat);
 		Engine.Spawn<PlayerUnionData>().playerUnionId = "";
 		CreateSignIn();
-		Engine.Spawn<ChongJiJiangLiMessage>();
+		CreateLevelUpRewards();
 		var dirtyChecker = Engine.Prefab<DirtyChecker>();
 		dirtyChecker.dirtyWordTextAsset = new TextAsset("badword");
 		Object.Instantiate(dirtyChecker);
@@ -115,6 +115,22 @@ public static class Boot
 		}
 	}
 
+	/// <summary>
+	/// The level-up gift list, closed, with its row template: an inactive LevelAwardDisplayer whose claim button has a
+	/// collider, and four icon slots.
+	/// </summary>
+	static void CreateLevelUpRewards()
+	{
+		var levelUp = Engine.Spawn<ChongJiJiangLiMessage>();
+		levelUp.myCamera.SetActive(false);
+		var row = Engine.Prefab<LevelAwardDisplayer>();
+		row.buttonBG.gameObject.AddComponent<BoxCollider>();
+		row.iconShowTF = Enumerable.Range(0, 4).Select(slot => new GameObject("iconSlot" + slot).transform).ToArray();
+		foreach (var slot in row.iconShowTF) slot.parent = row.transform;
+		row.gameObject.SetActive(false);
+		levelUp.levelAwardPrefab = row;
+	}
+
 	/// <summary>A part of a manager that its inspector names: a child object of the manager with T.</summary>
 	static T Part<T>(Component owner, bool active) where T : Component
 	{
@@ -151,6 +167,8 @@ public static class Boot
 		manager.prefabMultiButtons = Template<PopupMultiButtons>(manager).gameObject;
 		manager.prefabMultiLineInput = Template<PopupMulitLine>(manager).gameObject;
 		manager.prefabUnionInverse = Template<PopupUnionInverse>(manager).gameObject;
+		manager.prefabWebview = Template<PopupWebview>(manager).gameObject;
+		manager.prefabWebViewDeluxe = Template<PopupWebviewDeluxe>(manager).gameObject;
 		manager.backGround.AddComponent<UIPlayTween>();
 	}
 
