@@ -52,7 +52,7 @@ public class LimitedAwardDisplayer : MonoBehaviour
 		{
 			smallIco.material.mainTexture = iconPics[2];
 		}
-		// TempAwardDatas keeps purchases made this session, so a rebuilt row still counts them.
+		// TempAwardDatas keeps the count after this session's purchases, so a rebuilt row still counts them.
 		if (LimitedAwardManager.TempAwardDatas.ContainsKey(ReceiveLimitStr))
 		{
 			ReceiveNum = LimitedAwardManager.TempAwardDatas[ReceiveLimitStr];
@@ -61,13 +61,13 @@ public class LimitedAwardDisplayer : MonoBehaviour
 		{
 			ReceiveNum = 0;
 		}
-		// With a two-entry limit and server purchase data present, the server's count is added to
-		// the session count before comparing with the limit.
+		// With a two-entry limit and server purchase data present, the server's count is added
+		// unless this session's count, which already holds it, is kept.
 		if (LimitedAwardManager.Limited_lmt_gift != null && LA.limitArray.Count == 2)
 		{
 			// Only the first limit entry is used as the cap.
 			limitNum = int.Parse(LA.limitArray[0] as string);
-			if (LimitedAwardManager.Limited_lmt_gift.ContainsKey(ReceiveLimitStr))
+			if (LimitedAwardManager.Limited_lmt_gift.ContainsKey(ReceiveLimitStr) && !LimitedAwardManager.TempAwardDatas.ContainsKey(ReceiveLimitStr))
 			{
 				ReceiveNum += int.Parse((LimitedAwardManager.Limited_lmt_gift[ReceiveLimitStr] as string));
 			}
