@@ -7,8 +7,8 @@ public class CheckShieldWord : MonoBehaviour {
 	public TextAsset wordLab;
 	
 	public void Start (){
-		// Lines end at "\n" only, so a trailing "\r" stays on each name and can stop it matching.
-		string[] names = System.Text.RegularExpressions.Regex.Split(nameList.text, "\n",System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+		// Lines end at "\r\n" or "\n"; empty lines hold no name.
+		string[] names = nameList.text.Split(new string[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 		
 		for( int i = 0 ; i <names.Length ; i++ ){
 			// Logs every name from the list that appears anywhere in the word text.

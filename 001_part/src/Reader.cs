@@ -63,10 +63,10 @@ public class Reader : MonoBehaviour
             
 				else
 				{
-					// A cell falls back to the string value only when the float lookup turns into
-					// an empty string.
+					// A cell falls back to the string value when the float lookup gives 0, as it
+					// does for a text value.
 					lCurCell = string.Empty + dataReader.GetFloatData(titles[j]);
-					if (lCurCell == string.Empty)
+					if (lCurCell == "0")
 					{
 						lCurCell = string.Empty + dataReader.GetData(titles[j]);
 					}
