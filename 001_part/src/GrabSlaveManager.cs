@@ -297,7 +297,9 @@ public class GrabSlaveManager : MonoBehaviour
 					{
 						// Slots at or past this count are hidden and skipped, so their state is
 						// not updated here.
-						int openedFactoryCount = (int)userInfo["id_opened_jian"];
+						int openedFactoryCount = System.Convert.ToInt32(userInfo["id_opened_jian"]);
+						surplusTime = new double[4];
+						timePrefix = new string[4];
 						
 						for(i=0; i<4; i++)
 						{
@@ -317,9 +319,6 @@ public class GrabSlaveManager : MonoBehaviour
 								slaveFactoryPics[i].SetActive(true);
 								slaveFactoryPicsGray[i].SetActive(false);
 								
-								surplusTime = new double[4];
-								timePrefix = new string[4];
-								
 								// id_is_slave equal to 0 takes the slave-side countdown with
 								// exploit enabled. Any other value shows the auto-release time
 								// with the exploit button darkened.
@@ -331,12 +330,14 @@ public class GrabSlaveManager : MonoBehaviour
 									timePrefix[i] = LocLang.GetLocString("_SlaveTime")+" ";
 									slaveOwnerUid = slaveInfo[i]["owner_uid"] as string;
 									exploitSlaveBgs[i].IsDarken(false);
+									blackmailBtnCanClick[i] = true;
 								}
 								else//主人方
 								{
 									double.TryParse(slaveInfo[i]["release_time"] as string, out surplusTime[i]);
 									timePrefix[i] = LocLang.GetLocString("_CanAutoFree")+" ";
 									exploitSlaveBgs[i].IsDarken(true);
+									blackmailBtnCanClick[i] = false;
 								}
 								
 							}
