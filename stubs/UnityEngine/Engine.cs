@@ -124,7 +124,7 @@ namespace UnityEngine
 			var main = go.AddComponent<T>();
 			foreach (var f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
-				if (f.GetValue(main) != null || f.IsInitOnly) continue;
+				if (f.GetValue(main) != null || !IsSerialized(f)) continue;
 				var t = f.FieldType;
 				object value = null;
 				if (t.IsArray) value = System.Array.CreateInstance(t.GetElementType(), 0);
@@ -492,7 +492,7 @@ namespace UnityEngine
 		/// <summary>Fields Unity's serializer keeps: the public ones and [SerializeField] ones (every field of the engine's own stand-ins).</summary>
 		static bool IsSerialized(FieldInfo f)
 		{
-			if (f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(CompilerGeneratedAttribute), false)) return false;
+			if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(CompilerGeneratedAttribute), false)) return false;
 			return f.IsPublic || f.DeclaringType.Assembly == typeof(Engine).Assembly || f.IsDefined(typeof(SerializeField), false);
 		}
 
@@ -502,7 +502,7 @@ namespace UnityEngine
 			if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
 			if (t.Assembly == typeof(Engine).Assembly && t.IsValueType) return true;
-			return t.IsSerializable && !typeof(IEnumerable).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface;
+			return t.IsDefined(typeof(SerializableAttribute), false) && !typeof(IEnumerable).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface;
 		}
 
 		static object CopyValue(object v, Dictionary<Object, Object> map, int depth)

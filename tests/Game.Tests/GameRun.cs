@@ -1,17 +1,36 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// One run of the game as a job sees it: a fresh engine and saved prefs, the game-server stand-in with the addresses
-/// pointed at it, and the start's first scene.
+/// One run of the game as a job sees it: a fresh engine, the game's statics as at launch, no saved prefs, the
+/// game-server stand-in with the addresses pointed at it, and the start's first scene.
 /// </summary>
 public sealed class GameRun : IDisposable
 {
+	/// <summary>The game's static fields as the first run found them, which every run starts from, as a fresh launch does.</summary>
+	static readonly List<KeyValuePair<FieldInfo, object>> launchStatics = typeof(PlayerData).Assembly.GetTypes()
+		.Where(type => !type.ContainsGenericParameters)
+		.SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		.Where(field => !field.IsLiteral && !field.IsInitOnly)
+		.Select(field => new KeyValuePair<FieldInfo, object>(field, Copy(field.GetValue(null)))).ToList();
+
+	static object Copy(object value)
+	{
+		if (value is System.Array array) return array.Clone();
+		if (value is Hashtable table) return new Hashtable(table);
+		if ((value is IList || value is IDictionary) && value.GetType().IsGenericType) return Activator.CreateInstance(value.GetType(), value);
+		return value;
+	}
+
 	public readonly GameServer server = new GameServer();
 
 	public GameRun()
 	{
+		foreach (var launch in launchStatics) launch.Key.SetValue(null, Copy(launch.Value));
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
 		Boot.PointAddressesAt(server.Url);
