@@ -48,6 +48,7 @@ public static class Boot
 		var chat = Engine.Prefab<ChatManager>();
 		chat.dirtyWordTextAsset = new TextAsset("badword");
 		Object.Instantiate(chat);
+		Engine.Spawn<ActivityEventManager>();
 		Engine.Spawn<PlayerUnionData>().playerUnionId = "";
 		CreateSignIn();
 		CreateLevelUpRewards();

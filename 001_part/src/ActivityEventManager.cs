@@ -16,6 +16,7 @@ public class ActivityEventManager : MonoBehaviour
 	public virtual void Awake()
 	{
 		singleTon = this;
+		DontDestroyOnLoad(gameObject);
 	}
 
 	public virtual void QueueEvent(ActivityEvent activityEvent)

@@ -79,7 +79,6 @@ public class UIDraggablePanel : MonoBehaviour
 
 public class UIDragPanelContents : MonoBehaviour
 {
-	public UIDraggablePanel draggablePanel;
 }
 
 public class UIInput : MonoBehaviour

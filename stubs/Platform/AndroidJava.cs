@@ -18,7 +18,6 @@ namespace UnityEngine
 		public T Call<T>(string methodName, params object[] args) { Record(methodName, args); return default(T); }
 		public void CallStatic(string methodName, params object[] args) { Record(methodName, args); }
 		public T CallStatic<T>(string methodName, params object[] args) { Record(methodName, args); return default(T); }
-		public T GetStatic<T>(string fieldName) { Record(fieldName, null); return default(T); }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

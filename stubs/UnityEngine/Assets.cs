@@ -22,10 +22,8 @@ namespace UnityEngine
 	{
 		public int width, height, anisoLevel;
 		public float mipMapBias;
-		public FilterMode filterMode;
 		public TextureWrapMode wrapMode;
 	}
-	public enum FilterMode { Point, Bilinear, Trilinear }
 	public enum TextureWrapMode { Repeat, Clamp }
 	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
@@ -66,14 +64,10 @@ namespace UnityEngine
 		readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; name = source.name; }
-		public void SetColor(string property, Color value) { if (property == "_Color") color = value; else properties[property] = value; }
 		public Color GetColor(string property) { return property == "_Color" ? color : properties.TryGetValue(property, out var v) ? (Color)v : Color.clear; }
 		public void SetFloat(string property, float value) { properties[property] = value; }
 		public float GetFloat(string property) { return properties.TryGetValue(property, out var v) ? (float)v : 0f; }
 		public void SetTexture(string property, Texture value) { if (property == "_MainTex") mainTexture = value; else properties[property] = value; }
-		public Texture GetTexture(string property) { return property == "_MainTex" ? mainTexture : properties.TryGetValue(property, out var v) ? (Texture)v : null; }
-		public void SetTextureOffset(string property, Vector2 offset) { if (property == "_MainTex") mainTextureOffset = offset; else properties[property + "_ST"] = offset; }
-		public bool HasProperty(string property) { return property == "_Color" || property == "_MainTex" || properties.ContainsKey(property); }
 	}
 
 	public struct BoneWeight
@@ -103,15 +97,12 @@ namespace UnityEngine
 		Material mat;
 		public Material sharedMaterial;
 		public Material[] sharedMaterials = new Material[0];
-		public bool castShadows, receiveShadows;
-		public int sortingOrder;
 		public Material material
 		{
 			get { return mat ?? (mat = sharedMaterial != null ? new Material(sharedMaterial) : new Material((Shader)null)); }
 			set { mat = value; sharedMaterial = value; }
 		}
 		public Material[] materials { get { return sharedMaterials.Length == 0 ? new[] { material } : sharedMaterials; } set { sharedMaterials = value; } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer
@@ -119,7 +110,6 @@ namespace UnityEngine
 		public Mesh sharedMesh;
 		public Transform[] bones = new Transform[0];
 	}
-	public class ParticleRenderer : Renderer { }
 	public class MeshFilter : Component
 	{
 		public Mesh mesh = new Mesh();
@@ -131,7 +121,6 @@ namespace UnityEngine
 		public string text = "";
 		public Color color = Color.white;
 		public Font font;
-		public float characterSize = 1f;
 		public int fontSize;
 	}
 
@@ -140,20 +129,16 @@ namespace UnityEngine
 		public int value;
 		public static implicit operator int(LayerMask mask) { return mask.value; }
 		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
-		public static int NameToLayer(string layerName) { return 0; }
 	}
 
 	public class Camera : Behaviour
 	{
 		public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera"); } }
-		public float fieldOfView = 60f, orthographicSize = 5f, depth, nearClipPlane = 0.3f, farClipPlane = 1000f, aspect = 1f;
+		public float orthographicSize = 5f, depth, aspect = 1f;
 		public bool orthographic;
-		public int cullingMask = -1;
-		public Color backgroundColor;
 		public CameraClearFlags clearFlags;
 		public RenderTexture targetTexture;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public void Render() { }
 		public int pixelWidth { get { return (int)(Screen.width * rect.width); } }
 		public int pixelHeight { get { return (int)(Screen.height * rect.height); } }
 
@@ -187,7 +172,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 		public Vector3 ClosestPointOnBounds(Vector3 position) { return transform.position; }
 	}
@@ -212,8 +196,8 @@ namespace UnityEngine
 	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity;
-		public bool isKinematic, useGravity = true, freezeRotation;
+		public Vector3 velocity;
+		public bool isKinematic, freezeRotation;
 		public RigidbodyInterpolation interpolation;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
@@ -253,7 +237,7 @@ namespace UnityEngine
 	{
 		public string name;
 		public AnimationClip clip;
-		public float time, speed = 1f, normalizedTime, weight;
+		public float time, speed = 1f, weight;
 		public bool enabled;
 		public WrapMode wrapMode;
 		public float length { get { return clip != null ? clip.length : 1f; } }
@@ -263,12 +247,10 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		public string playing;
 		public AnimationState this[string name] { get { return states.TryGetValue(name, out var s) ? s : states[name] = new AnimationState { name = name }; } }
 		public bool isPlaying { get { return playing != null; } }
-		public bool IsPlaying(string name) { return playing == name; }
 		public bool Play() { playing = clip != null ? clip.name : ""; return true; }
 		public bool Play(string name) { playing = name; return true; }
 		public bool Play(string name, PlayMode mode) { return Play(name); }
@@ -280,7 +262,6 @@ namespace UnityEngine
 		public void Sample() { }
 		public void Rewind() { foreach (var s in states.Values) s.time = 0f; }
 		public void PlayQueued(string name) { if (playing == null) Play(name); }
-		public void AddClip(AnimationClip clip, string newName) { this[newName].clip = clip; }
 		public IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
 	}
 
@@ -322,14 +303,13 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
+		public float pitch = 1f;
+		public bool loop, playOnAwake = true;
 		public bool isPlaying { get; private set; }
 		/// <summary>Every clip this source has been told to play, in order.</summary>
 		public readonly List<AudioClip> played = new List<AudioClip>();
 		public void Play() { isPlaying = clip != null; if (clip != null) played.Add(clip); }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip c) { if (c != null) played.Add(c); }
 		public void PlayOneShot(AudioClip c, float volumeScale) { PlayOneShot(c); }
 	}
@@ -337,7 +317,7 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool loop = true, playOnAwake = true, isPlaying, isStopped = true;
-		public float startSpeed, startSize = 1f, startLifetime = 1f, emissionRate, playbackSpeed = 1f, duration = 1f;
+		public float startSize = 1f, startLifetime = 1f, playbackSpeed = 1f, duration = 1f;
 		public Color startColor = Color.white;
 		public int particleCount;
 		public void Play() { isPlaying = true; isStopped = false; }
@@ -353,15 +333,11 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }
 	}
 
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true, enabled = true;
-		public float minSize, maxSize, minEnergy, maxEnergy, minEmission, maxEmission;
-		public Vector3 localVelocity, worldVelocity;
-		public void ClearParticles() { }
 		public void Emit() { }
 		public void Emit(int count) { }
 	}
@@ -384,7 +360,6 @@ namespace UnityEngine
 
 	public class AssetBundle : Object
 	{
-		public Object mainAsset;
 		public static AssetBundleCreateRequest CreateFromMemory(byte[] binary) { return new AssetBundleCreateRequest { assetBundle = new AssetBundle(), isDone = true }; }
 	}
 	public class AssetBundleCreateRequest : AsyncOperation
@@ -407,28 +382,23 @@ namespace UnityEngine
 	public class NavMeshAgent : MonoBehaviour
 	{
 		public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance, radius = 0.5f, baseOffset;
-		public Vector3 destination;
 		public bool updateRotation = true, updatePosition = true;
 		public int avoidancePriority = 50;
-		public bool hasPath { get; private set; }
-		public Vector3 velocity { get; private set; }
-		public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, destination) : 0f; } }
-		public bool SetDestination(Vector3 target) { destination = target; hasPath = true; return true; }
-		public void Stop() { hasPath = false; velocity = Vector3.zero; }
-		public void Resume() { hasPath = true; }
-		public void ResetPath() { hasPath = false; velocity = Vector3.zero; }
+		bool hasPath;
+		Vector3 target;
+		/// <summary>Setting a destination starts the walk toward it.</summary>
+		public Vector3 destination { get { return target; } set { target = value; hasPath = true; } }
+		public void ResetPath() { hasPath = false; }
 
 		/// <summary>Moves toward the destination at its speed, stopping within the stopping distance.</summary>
 		void Update()
 		{
 			if (!hasPath) return;
 			var pos = transform.position;
-			var to = destination - pos;
-			if (to.magnitude <= Math.Max(stoppingDistance, 0.001f)) { velocity = Vector3.zero; return; }
-			var next = Vector3.MoveTowards(pos, destination, speed * Time.deltaTime);
-			velocity = (next - pos) / Math.Max(Time.deltaTime, 1e-6f);
-			if (updatePosition) transform.position = next;
-			if (updateRotation && to != Vector3.zero) transform.rotation = Quaternion.LookRotation(new Vector3(to.x, 0, to.z));
+			var to = target - pos;
+			if (to.magnitude <= Math.Max(stoppingDistance, 0.001f)) return;
+			if (updatePosition) transform.position = Vector3.MoveTowards(pos, target, speed * Time.deltaTime);
+			if (updateRotation) transform.rotation = Quaternion.LookRotation(new Vector3(to.x, 0, to.z));
 		}
 	}
 

@@ -28,7 +28,7 @@ namespace UnityEngine
 		{
 			public MonoBehaviour owner;
 			public string method;
-			public float at, repeat;
+			public float at;
 		}
 
 		static readonly List<GameObject> objects = new List<GameObject>();
@@ -65,7 +65,7 @@ namespace UnityEngine
 			foreach (var inv in invocations.ToList())
 			{
 				if (inv.at > Time.time || !invocations.Contains(inv)) continue;
-				if (inv.repeat >= 0f) inv.at += Math.Max(inv.repeat, FrameTime); else invocations.Remove(inv);
+				invocations.Remove(inv);
 				if (!inv.owner.destroyed && inv.owner.gameObject.activeInHierarchy) CallMessage(inv.owner, inv.method, null, false);
 			}
 			foreach (var r in routines.ToList())
@@ -377,9 +377,9 @@ namespace UnityEngine
 			return any;
 		}
 
-		internal static void Invoke(MonoBehaviour b, string name, float time, float repeat)
+		internal static void Invoke(MonoBehaviour b, string name, float time)
 		{
-			invocations.Add(new Invocation { owner = b, method = name, at = Time.time + time, repeat = repeat });
+			invocations.Add(new Invocation { owner = b, method = name, at = Time.time + time });
 		}
 		internal static void CancelInvoke(MonoBehaviour b, string name) { invocations.RemoveAll(i => i.owner == b && (name == null || i.method == name)); }
 		internal static bool IsInvoking(MonoBehaviour b, string name) { return invocations.Any(i => i.owner == b && (name == null || i.method == name)); }

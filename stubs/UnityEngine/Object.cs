@@ -8,7 +8,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class Object
@@ -17,10 +16,8 @@ namespace UnityEngine
 		int id = ++nextId;
 		internal bool destroyed;
 		string objName = "";
-		public HideFlags hideFlags;
 
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
 		public override int GetHashCode() { return id; }
@@ -136,9 +133,6 @@ namespace UnityEngine
 		}
 
 		public static GameObject Find(string name) { return Engine.Find(name); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.LiveObjects(typeof(GameObject), false).Cast<GameObject>().Where(g => g.tag == tag).ToArray(); }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
@@ -202,7 +196,6 @@ namespace UnityEngine
 	{
 		internal bool enabledValue = true;
 		public bool enabled { get { return enabledValue; } set { Engine.SetEnabled(this, value); } }
-		public bool isActiveAndEnabled { get { return enabledValue && gameObject.activeInHierarchy; } }
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -216,7 +209,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started;
-		public bool useGUILayout = true;
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -229,8 +221,7 @@ namespace UnityEngine
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
 		public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.StopCoroutines(this, routine.routine); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
-		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Invoke(this, methodName, time, repeatRate); }
+		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
 		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }

@@ -22,7 +22,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime, time, realtimeSinceStartup, timeSinceLevelLoad, unscaledDeltaTime;
 		public static float timeScale = 1f;
-		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount;
 	}
 
@@ -48,7 +47,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
@@ -62,8 +60,6 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int loadedLevel { get; internal set; }
 		public static int targetFrameRate = -1;
-		public static bool isEditor { get { return false; } }
-		public static bool isLoadingLevel { get { return Engine.pendingLoad != null; } }
 		/// <summary>The app's data folder: GAME_DATA_PATH, else a folder under the system's temp folder.</summary>
 		public static string persistentDataPath
 		{
@@ -179,7 +175,6 @@ namespace UnityEngine
 				.Select(FromFile).Where(type.IsInstanceOfType).ToArray();
 		}
 		public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
-		public static void UnloadUnusedAssets() { }
 	}
 
 	public static class Screen
