@@ -454,6 +454,7 @@ public class BattleResultManager : MonoBehaviour
 				GlobalOption.gameMode == 3 ||
 				GlobalOption.gameMode == 5)
 				StartCoroutine(YieldAskFriend());
+			StartCoroutine(YieldInviteFightBoss());
 			
 			// The award window calls PreQuit when it closes, and that is where a pending boss
 			// turns into the boss animation instead of a scene change.

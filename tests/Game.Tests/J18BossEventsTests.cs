@@ -120,4 +120,33 @@ public class J18BossEventsTests
 			Assert.Null(run.server.Last("tollgate/boss/preprocess/"));
 		}
 	}
+
+	[Fact]
+	public void AfterAFightTheFinderIsAskedToShareTheBossAndYesShowsWhoIsInvited()
+	{
+		using (var run = new GameRun())
+		{
+			var manager = OpenBosses(run, List("3600", "500/1000{n}800/800").Replace("k1", "u7_1").Replace("\"share\":\"true\"", "\"share\":\"false\""));
+			manager.levelDisplayRoot.GetChild(0).SendMessage("OnClickBut1");
+			var boss = GlobalOption.selectEvent;
+			Campaign.Army(1);
+			var game = J10BattleTests.Scene();
+			GlobalOption.gameMode = 3;
+			GlobalOption.selectedLevel = boss.myLevelData;
+			game.enemyUnitListBackUp = Enumerable.Repeat<Unit>(null, 9).ToList();
+			game.enemyUnitHp = new int[9];
+			Engine.RunUntil(() => game.enemyUnitListBackUp[1], 10);
+			var result = BattleResultManager.singleTon;
+			result.inviteWindow = Engine.Spawn<BossInviteWindow>();
+			result.inviteWindow.myInviterDisplayer = new[] { Engine.Spawn<BossInviter>() };
+			result.inviteWindow.myRoot.SetActive(false);
+			run.server.Reply("tollgate/boss/share/", "{\"u3\":[\"Pal\",\"1\",\"2\"]}");
+			result.StartCoroutine(result.DealLootLogicAndDisplayHud(true));
+			Engine.RunUntil(() => GameRun.PopupText == "邀请好友一起讨伐BOSS？", 20);
+			PopupManager.singleTon.ButtonTap("是");
+			Engine.RunUntil(() => result.inviteWindow.myRoot.activeSelf, 20);
+			Assert.Equal("u7_1", run.server.Last("tollgate/boss/share/").form["boss_no"]);
+			Assert.Equal("共计1人", result.inviteWindow.countLabel.text);
+		}
+	}
 }
