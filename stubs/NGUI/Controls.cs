@@ -129,17 +129,6 @@ public class UICamera : MonoBehaviour
 	public LayerMask eventReceiverMask = -1;
 	public bool allowMultiTouch = true;
 
-	/// <summary>
-	/// Stand-in only (not NGUI's API): what NGUI sends for a tap on a collider's object, OnPress(true), OnPress(false),
-	/// then OnClick; nothing while noFuckingControl holds the UI or the object is inactive.
-	/// </summary>
-	public static void Tap(GameObject go)
-	{
-		if (noFuckingControl || !go.activeInHierarchy) return;
-		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-	}
 }
 
 public static class NGUITools

@@ -1,4 +1,4 @@
-// Stand-in of NGUI's tweens (UITweener, TweenPosition, TweenScale, TweenAlpha, TweenColor, UIPlayTween): while enabled, a tween
+// Stand-in of NGUI's tweens (UITweener, TweenScale, UIPlayTween): while enabled, a tween
 // moves its factor toward its end over its duration, one step a frame, applies it, and at the end stops and sends
 // callWhenFinished to eventReceiver with itself.
 using UnityEngine;
@@ -39,40 +39,10 @@ public class UITweener : MonoBehaviour
 	protected virtual void OnUpdate(float factor, bool isFinished) { }
 }
 
-public class TweenPosition : UITweener
-{
-	public Vector3 from, to;
-	protected override void OnUpdate(float factor, bool isFinished) { transform.localPosition = Vector3.Lerp(from, to, factor); }
-}
-
 public class TweenScale : UITweener
 {
 	public Vector3 from = Vector3.one, to = Vector3.one;
 	protected override void OnUpdate(float factor, bool isFinished) { transform.localScale = Vector3.Lerp(from, to, factor); }
-}
-
-public class TweenColor : UITweener
-{
-	public Color from = Color.white, to = Color.white;
-	protected override void OnUpdate(float factor, bool isFinished)
-	{
-		var widget = GetComponent<UIWidget>();
-		if (widget != null) widget.color = Color.Lerp(from, to, factor);
-	}
-}
-
-/// <summary>Fades the widget's colour, or the panel's alpha when there is no widget.</summary>
-public class TweenAlpha : UITweener
-{
-	public float from = 1f, to = 1f;
-	protected override void OnUpdate(float factor, bool isFinished)
-	{
-		float alpha = from + (to - from) * factor;
-		var widget = GetComponent<UIWidget>();
-		var panel = GetComponent<UIPanel>();
-		if (widget != null) widget.color = new Color(widget.color.r, widget.color.g, widget.color.b, alpha);
-		else if (panel != null) panel.alpha = alpha;
-	}
 }
 
 /// <summary>
