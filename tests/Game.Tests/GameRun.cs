@@ -47,16 +47,18 @@ public sealed class GameRun : IDisposable
 		Engine.RunUntil(() => ServerSelectManager.singleTon.curServerData != null, 50);
 	}
 
-	/// <summary>The login reply's fields that the login reads without a check.</summary>
-	public const string Profile = "\"time\":\"2024-05-01-10-00-00\",\"uid\":\"u1\",\"token\":\"t1\",\"pkg_size\":[\"60\",\"80\",\"20\"],"
-		+ "\"elo\":[\"0\",\"0\"],\"tanks\":{},\"chips\":{},\"tchips\":{},\"tollgate\":{},\"skills\":{},\"tutorial\":\"\",\"mopup_cd\":\"0\",\"dailyaward\":{\"recv\":\"true\",\"acc\":\"1\",\"daily\":[\"1\",\"2\"]}";
+	/// <summary>A player's login reply fields (Ace, level 5), with every field the login reads without a check.</summary>
+	public const string Profile = "\"time\":\"2024-05-01-10-00-00\",\"uid\":\"u1\",\"token\":\"t1\",\"playable\":\"1\",\"nickname\":\"Ace\",\"level\":\"5\","
+		+ "\"exp\":\"30\",\"upexp\":\"120\",\"money\":\"1500\",\"gem\":\"12\",\"pkg_size\":[\"60\",\"80\",\"20\"],\"elo\":[\"12\",\"1010\"],\"tanks\":{},"
+		+ "\"chips\":{},\"tchips\":{},\"tollgate\":{},\"mopup_cd\":\"0\",\"skills\":{},\"formation\":\"1,0,2\",\"tutorial\":\"\","
+		+ "\"dailyaward\":{\"recv\":\"true\",\"acc\":\"3\",\"daily\":[\"1\",\"2\"]}";
 
 	/// <summary>Starts unless started, logs in with the profile and these fields (a field given again wins), and runs until "Menu" is loaded.</summary>
-	public void LogIn(string fields)
+	public void LogIn(string fields = null)
 	{
 		GlobalOption.playerUdid = "dev1";
 		if (!PlayerData.singleTon) Start();
-		server.Reply("user/login/", "{" + Profile + "," + fields + "}");
+		server.Reply("user/login/", "{" + Profile + (fields == null ? "" : "," + fields) + "}");
 		Tap(Engine.Spawn<GameStartButton>());
 		Engine.RunUntil(() => Application.loadedLevelName == "Menu", 200);
 	}

@@ -3,10 +3,7 @@ using Xunit;
 
 public class J02LoginAndSessionTests
 {
-	public const string Profile = "{\"time\":\"2024-05-01-10-00-00\",\"uid\":\"u1\",\"token\":\"t1\",\"playable\":\"1\",\"nickname\":\"Ace\",\"level\":\"5\","
-		+ "\"exp\":\"30\",\"upexp\":\"120\",\"money\":\"1500\",\"gem\":\"12\",\"pkg_size\":[\"60\",\"80\",\"20\"],\"elo\":[\"12\",\"1010\"],\"tanks\":{},"
-		+ "\"chips\":{},\"tchips\":{},\"tollgate\":{},\"mopup_cd\":\"0\",\"skills\":{},\"formation\":\"1,0,2\",\"tutorial\":\"\","
-		+ "\"dailyaward\":{\"recv\":\"true\",\"acc\":\"3\",\"daily\":[\"1\",\"2\"]}}";
+	public const string Profile = "{" + GameRun.Profile + "}";
 
 	[Fact]
 	public void Job02_LoginAndSession()

@@ -10,11 +10,8 @@ public class J36ChatTests
 	/// <summary>Logs in as Tanker (VIP 3): the server-start tap connects the chat client, which joins the lobby.</summary>
 	static void LogIn(GameRun run)
 	{
-		GlobalOption.playerUdid = "dev1";
-		run.Start();
-		run.server.Reply("user/login/", J02LoginAndSessionTests.Profile.Replace("\"nickname\":\"Ace\"", "\"nickname\":\"Tanker\",\"vip\":\"3\""));
-		GameRun.Tap(Engine.Spawn<GameStartButton>());
-		Engine.RunUntil(() => Application.loadedLevelName == "Menu" && SFSLobbyBinding.IsJoinedRoom("TheLobby"), 200);
+		run.LogIn("\"nickname\":\"Tanker\",\"vip\":\"3\"");
+		Engine.RunUntil(() => SFSLobbyBinding.IsJoinedRoom("TheLobby"), 200);
 	}
 
 	/// <summary>Another chat client in the lobby, named <paramref name="name"/>, that records the lobby's messages.</summary>

@@ -9,11 +9,7 @@ public class J37UnionSearchTests
 	/// <summary>A level-20 player with 30000 money taps the union button in "Menu" and lands on the union search.</summary>
 	static UnionSearchManager OpenSearch(GameRun run)
 	{
-		GlobalOption.playerUdid = "dev1";
-		run.Start();
-		run.server.Reply("user/login/", J02LoginAndSessionTests.Profile.Replace("\"level\":\"5\"", "\"level\":\"20\"").Replace("\"money\":\"1500\"", "\"money\":\"30000\""));
-		GameRun.Tap(Engine.Spawn<GameStartButton>());
-		Engine.RunUntil(() => Application.loadedLevelName == "Menu", 200);
+		run.LogIn("\"level\":\"20\",\"money\":\"30000\"");
 		PlayerUnionData.unionConfigGuild = JSON.ParseJSON("{\"unlock_lv\":\"15\",\"maxlv\":\"10\",\"create_cost\":\"200gem,20000money\",\"invest_money\":\"1000,10\",\"invest_gem\":\"10,10\"}");
 		PlayerUnionData.singleTon.DealUnionConfig();
 		run.server.Reply("guild/search/", Steel);

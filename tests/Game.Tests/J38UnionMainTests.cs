@@ -7,11 +7,7 @@ public class J38UnionMainTests
 	/// <summary>The chief (office "C") of union g1, level 2 with room for 25, logged in and in "Menu".</summary>
 	static void LogInAsChief(GameRun run)
 	{
-		GlobalOption.playerUdid = "dev1";
-		run.Start();
-		run.server.Reply("user/login/", J02LoginAndSessionTests.Profile);
-		GameRun.Tap(Engine.Spawn<GameStartButton>());
-		Engine.RunUntil(() => Application.loadedLevelName == "Menu", 200);
+		run.LogIn();
 		PlayerUnionData.unionConfigGuild = JSON.ParseJSON("{\"unlock_lv\":\"15\",\"maxlv\":\"3\",\"create_cost\":\"200gem,20000money\",\"invest_money\":\"1000,10\",\"invest_gem\":\"10,10\"}");
 		PlayerUnionData.unionConfigSupply = JSON.ParseJSON("{\"2\":{\"max_mber\":\"25\"}}");
 		var union = PlayerUnionData.singleTon;

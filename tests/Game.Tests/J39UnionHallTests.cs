@@ -7,11 +7,7 @@ public class J39UnionHallTests
 	/// <summary>A member of a level-2 union (exp 500 of 1000, DKP 60) with the union config, logged in and in "Menu".</summary>
 	static void LogInAsMember(GameRun run, int exp)
 	{
-		GlobalOption.playerUdid = "dev1";
-		run.Start();
-		run.server.Reply("user/login/", J02LoginAndSessionTests.Profile.Replace("\"money\":\"1500\"", "\"money\":\"30000\""));
-		GameRun.Tap(Engine.Spawn<GameStartButton>());
-		Engine.RunUntil(() => Application.loadedLevelName == "Menu", 200);
+		run.LogIn("\"money\":\"30000\"");
 		PlayerUnionData.unionConfigAlms = JSON.ParseJSON("{\"1\":{\"cost\":\"10000\",\"exp\":\"100\",\"dkp\":\"10\"},\"2\":{\"cost\":\"20\",\"exp\":\"300\",\"dkp\":\"30\"},\"3\":{\"cost\":\"200\",\"exp\":\"3000\",\"dkp\":\"300\"}}");
 		PlayerUnionData.unionConfigSupply = JSON.ParseJSON("{\"2\":{\"guild\":\"1000\",\"spl_badge\":\"5\",\"spl_sp\":\"2\"},\"3\":{\"guild\":\"2000\"}}");
 		PlayerUnionData.unionConfigGuild = JSON.ParseJSON("{\"spl_time\":\"12\",\"spl_dkp\":\"50\"}");

@@ -7,11 +7,7 @@ public class J40UnionCityWarsTests
 	/// <summary>A member of union "Steel" with the given office on the city-wars screen, in the sign-up phase.</summary>
 	static UnionCityWarsManager OpenCityWars(GameRun run, string office)
 	{
-		GlobalOption.playerUdid = "dev1";
-		run.Start();
-		run.server.Reply("user/login/", J02LoginAndSessionTests.Profile);
-		GameRun.Tap(Engine.Spawn<GameStartButton>());
-		Engine.RunUntil(() => Application.loadedLevelName == "Menu", 200);
+		run.LogIn();
 		PlayerUnionData.unionConfigGuild = JSON.ParseJSON("{\"cwar_time\":\"20-00-00\"}");
 		PlayerUnionData.unionConfigCity = JSON.ParseJSON("{\"B1\":{\"name\":\"Port\",\"earning\":\"s1\"},\"B2\":{\"name\":\"Bay\",\"earning\":\"s1\"}}");
 		(PlayerUnionData.singleTon.playerUnionName, PlayerUnionData.singleTon.playerUnionOffice) = ("Steel", office);

@@ -9,11 +9,7 @@ public class J41OccupyTests
 	/// <summary>The occupy screen ("GrabSlave") with its four labour rooms, row prefabs and two tabs, after base/user_info.</summary>
 	static GrabSlaveManager OpenOccupy(GameRun run, string occupyData)
 	{
-		GlobalOption.playerUdid = "dev1";
-		run.Start();
-		run.server.Reply("user/login/", J02LoginAndSessionTests.Profile);
-		GameRun.Tap(Engine.Spawn<GameStartButton>());
-		Engine.RunUntil(() => Application.loadedLevelName == "Menu", 200);
+		run.LogIn();
 		run.server.Reply("base/user_info", "{\"content\":{\"occupy_data\":" + occupyData + "}}");
 		Application.LoadLevel("GrabSlave");
 		Engine.Frame();

@@ -43,12 +43,9 @@ public class J48TutorialTests
 	/// <summary>The "Upgrade" campaign of two lessons, a login whose reply holds the given progress, then the part screen with lesson 1's spot.</summary>
 	static TurtPosReporter UpgradeSpot(GameRun run, string done, int level = 5)
 	{
-		GlobalOption.playerUdid = "dev1";
 		run.Start();
 		Guide(Lesson("Upgrade_1", "Upgrade", new[] { "Tap{l}点【强化】" }, "Good{l}很好"), Lesson("Upgrade_2", "Upgrade", new[] { "Pick{l}选择" }));
-		run.server.Reply("user/login/", J02LoginAndSessionTests.Profile.Replace("\"tutorial\":\"\"", "\"tutorial\":\"" + done + "\"").Replace("\"level\":\"5\"", "\"level\":\"" + level + "\""));
-		GameRun.Tap(Engine.Spawn<GameStartButton>());
-		Engine.RunUntil(() => Application.loadedLevelName == "Menu", 200);
+		run.LogIn("\"tutorial\":\"" + done + "\",\"level\":\"" + level + "\"");
 		Application.LoadLevel("PartManagement");
 		Engine.Frame();
 		var spot = Engine.Spawn<TurtPosReporter>(false);
