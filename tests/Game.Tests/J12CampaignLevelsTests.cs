@@ -4,9 +4,17 @@ using Xunit;
 
 public class J12CampaignLevelsTests
 {
-	/// <summary>The "LevelSelect" scene: the level detail window and the manager with its card, level and helper prefabs; campaign 1's map loads from Resources.</summary>
-	static LevelSelectManager Scene()
+	/// <summary>
+	/// A level-5 player with an army and fuel in the "LevelSelect" scene: the level detail window and the manager with its
+	/// card, level and helper prefabs; campaign 1's map loads from Resources.
+	/// </summary>
+	static LevelSelectManager Scene(GameRun run)
 	{
+		run.Start();
+		Campaign.Load();
+		Campaign.Army(1);
+		PlayerData.singleTon.playerLevel = 5;
+		PlayerData.singleTon.playerEnergy = 50;
 		var map = Engine.Prefab<BattleMap>();
 		map.levelIconTF = new[] { new GameObject("icon0").transform };
 		map.levelIconTF[0].parent = map.transform;
@@ -41,14 +49,9 @@ public class J12CampaignLevelsTests
 	{
 		using (var run = new GameRun())
 		{
-			run.Start();
-			Campaign.Load();
-			Campaign.Army(1);
-			PlayerData.singleTon.playerLevel = 5;
-			PlayerData.singleTon.playerEnergy = 50;
 			run.server.Reply("friend/helper_list/", "{\"u2\":{\"nickname\":\"Ally\",\"level\":\"9\",\"pvp_level\":\"2\",\"power\":\"800\"}}");
 			run.server.Reply("tollgate/pve/preprocess/", "{\"helper\":{\"tank\":{\"c\":\"TK-A\"},\"is_friend\":\"true\"}}");
-			var select = Scene();
+			var select = Scene(run);
 
 			var card = select.campDisplayRoot.GetComponentInChildren<CampDisplayer>();
 			Assert.Equal("Normandy", card.nameLabel.text);
@@ -93,12 +96,7 @@ public class J12CampaignLevelsTests
 	{
 		using (var run = new GameRun())
 		{
-			run.Start();
-			Campaign.Load();
-			Campaign.Army(1);
-			PlayerData.singleTon.playerLevel = 5;
-			PlayerData.singleTon.playerEnergy = 50;
-			var select = Scene();
+			var select = Scene(run);
 			LevelManager.singleTon.myLevelDic["1_1"].theLevelBattleCountsRemain = 0;
 			select.SelectLevel(LevelManager.singleTon.myLevelDic["1_1"]);
 			select.SendMessage("BattleLevel", 0);
