@@ -3,7 +3,10 @@ using UnityEngine;
 [System.Serializable]
 public class DeleteAllAndQuit : MonoBehaviour {
 	/// <summary>
-	/// This click handler does nothing.
+	/// Deletes every saved PlayerPrefs key and quits.
 	/// </summary>
-	public void OnClick (){}
+	public void OnClick (){
+		PlayerPrefs.DeleteAll();
+		Application.Quit();
+	}
 }

@@ -69,6 +69,12 @@ public class J06OptionsAndSoundTests
 			Assert.True(GlobalOption.leftPad);
 			Assert.False(GlobalOption.enableDamageNum);
 			Assert.Equal(1, GlobalOption.langIndex);
+
+			var wipe = Engine.Spawn<DeleteAllAndQuit>();
+			Application.quit = false;
+			GameRun.Tap(wipe);
+			Assert.False(PlayerPrefs.HasKey("enableMusic"));
+			Assert.True(Application.quit);
 		}
 	}
 }
