@@ -92,8 +92,8 @@ public class UnionSkillUIManager : MonoBehaviour
 
 	/// <summary>
 	/// Popup callback. "success" means the action was finished in the popup, so only the events are
-	/// queued and the data is reloaded. Any other reply is turned into an int and compared with the
-	/// player's guildPerk.
+	/// queued and the data is reloaded. An empty reply cancels; any other is the currency letter and
+	/// the count, and the count is compared with the player's guildPerk.
 	/// </summary>
 	public virtual IEnumerator InverseSkillListener(string str)
 	{
@@ -123,12 +123,14 @@ public class UnionSkillUIManager : MonoBehaviour
 			}
 			yield break;
 		}
+		if (str == string.Empty)
+			yield break;
 		object obj;
-		if (!((obj = str) is int))
+		if (!((obj = str.Substring(1)) is int))
 			obj = RuntimeServices.Coerce(obj, typeof(int));
 		eventReturn = (int)obj;
 		maxInverse = PlayerData.singleTon.guildPerk;
-		// For a locked tech the value from the popup must not be more than guildPerk; otherwise
+		// For a locked tech the count from the popup must not be more than guildPerk; otherwise
 		// the unlock request is not sent.
 		if (RuntimeServices.EqualityOperator(inversing.curState, "Locked"))
 		{

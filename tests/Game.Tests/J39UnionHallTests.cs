@@ -127,7 +127,7 @@ public class J39UnionHallTests
 	}
 
 	[Fact]
-	public void TheTechScreenShowsItsLevelsAndOpensTheInvestPopup()
+	public void TheTechScreenShowsItsLevelsAndAnInvestmentRaisesTheTech()
 	{
 		using (var run = new GameRun())
 		{
@@ -153,6 +153,17 @@ public class J39UnionHallTests
 			GameRun.Tap(row);
 			var popup = PopupManager.singleTon.curDisPlayObj.GetComponent<PopupUnionInverse>();
 			Assert.Equal(("t1", 3), (popup.myKey, popup.maxBuyCount));
+			popup.Cancle();
+			Engine.Frame();
+			Assert.Null(run.server.Last("tech/2/"));
+
+			run.server.Reply("tech/2/", "{\"daily\":\"2\",\"city_mul\":\"0\",\"t1\":{\"level\":\"2\",\"exp\":\"0\"}}");
+			GameRun.Tap(row);
+			PopupManager.singleTon.curDisPlayObj.GetComponent<PopupUnionInverse>().ConfirmMoney();
+			Engine.RunUntil(() => tech.curLevel == 2, 20);
+			Assert.Equal("t1", run.server.Last("tech/2/").form["tech_id"]);
+			Assert.EndsWith("2/5", row.mySkillNameLabel.text);
+			Assert.EndsWith("\n0%", row.mySkillTimeLabel.text);
 		}
 	}
 }
