@@ -64,6 +64,16 @@ public class J38UnionMainTests
 			Engine.RunUntil(() => annc.myLabel.text == "New", 20);
 			Assert.Equal("New", run.server.Last("guild/set_annc/").form["annc"]);
 			Assert.Equal("New", annc.myLabel.text);
+
+			PopupManager.singleTon.ButtonTap("OK");
+			GameRun.Tap(Engine.Spawn<UnionManagement>());
+			PopupManager.singleTon.ButtonTap("解散军团");
+			Engine.Frame();
+			Assert.Equal("确定解散军团吗？此操作无法撤销。", GameRun.PopupText);
+			PopupManager.singleTon.ButtonTap("是");
+			Engine.RunUntil(() => PlayerUnionData.singleTon.playerUnionId == "", 20);
+			Assert.NotNull(run.server.Last("guild/disband/"));
+			Assert.Equal(("", -1), (PlayerUnionData.singleTon.playerUnionOffice, PlayerUnionData.singleTon.playerUnionLevel));
 		}
 	}
 
