@@ -33,7 +33,7 @@ public static class Boot
 		Engine.Spawn<LevelManager>();
 		CreateRandomEquipManager();
 		Engine.Spawn<FriendManager>();
-		Engine.Spawn<ItemManager>();
+		CreateItemManager();
 		Engine.Spawn<ShopManager>();
 		Engine.Spawn<SupportManager>();
 		Engine.Spawn<MissionManager>();
@@ -55,7 +55,7 @@ public static class Boot
 		var dirtyChecker = Engine.Prefab<DirtyChecker>();
 		dirtyChecker.dirtyWordTextAsset = new TextAsset("badword");
 		Object.Instantiate(dirtyChecker);
-		Engine.Spawn<AwardDisplayer>();
+		CreateAwardDisplayer();
 		Engine.Spawn<ReportUIManager>();
 		var staticUI = Engine.Spawn<StaticUIManager>(false);
 		staticUI.giftTodayDiaplayer = Part<DailyGiftDisplayer>(staticUI, false);
@@ -88,6 +88,30 @@ public static class Boot
 		equip.rarityIconBg = equip.rarityIconShardBg = Enumerable.Repeat<Texture>(new Texture2D(1, 1), 5).ToArray();
 		equip.levelNeedExp = Enumerable.Range(0, 21).Select(level => level * 100).ToArray();
 		Object.Instantiate(equip);
+	}
+
+	/// <summary>
+	/// The items the code names by key, each used on the server (no scene) and offered for sale; the config pull sets
+	/// their effects and prices, the login their counts.
+	/// </summary>
+	static void CreateItemManager()
+	{
+		var items = Engine.Spawn<ItemManager>(false);
+		items.myItems.AddRange(new[] { "SP1", "SP2", "BP1", "BP2", "BUFF3", "BUFF4", "SUPERCHIP", "UPART_1", "UDRV_1", "FREEWAR" }
+			.Select(key => new ConsumeItem { key = key, useScene = "", canPurchase = true }));
+		items.gameObject.SetActive(true);
+	}
+
+	/// <summary>The award displayer with its templates: an inactive award window with two text lines, and the item icon.</summary>
+	static void CreateAwardDisplayer()
+	{
+		var awards = Engine.Spawn<AwardDisplayer>();
+		var window = Engine.Prefab<AwardWindow>();
+		window.textLabel = new[] { Engine.Prefab<UILabel>(), Engine.Prefab<UILabel>() };
+		foreach (var line in window.textLabel) line.transform.parent = window.transform;
+		window.gameObject.SetActive(false);
+		awards.windowPrefab = window;
+		awards.itemPrefab = Engine.Prefab<GenricIcon>();
 	}
 
 	static BaseEquipData BaseType(string key, params string[] props)

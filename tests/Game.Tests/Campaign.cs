@@ -78,16 +78,6 @@ public static class Campaign
 		return row;
 	}
 
-	/// <summary>The start's award displayer with what its inspector holds: an inactive award window with two text lines, and the item icon.</summary>
-	public static void AwardWindow()
-	{
-		var window = Asset<AwardWindow>();
-		window.textLabel = new[] { Engine.Spawn<UILabel>(), Engine.Spawn<UILabel>() };
-		window.gameObject.SetActive(false);
-		AwardDisplayer.singleTon.windowPrefab = window;
-		AwardDisplayer.singleTon.itemPrefab = Engine.Prefab<GenricIcon>();
-	}
-
 	/// <summary>A prefab of T, as an inspector holds one; its myTF, if it has one, is its own transform.</summary>
 	public static T Asset<T>() where T : Component
 	{

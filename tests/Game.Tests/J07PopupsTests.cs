@@ -88,9 +88,6 @@ public class J07PopupsTests
 		{
 			run.Start();
 			var items = ItemManager.singleTon;
-			items.myItems.Add(new ConsumeItem { key = "SP1", useScene = "" });
-			items.myItems.Add(new ConsumeItem { key = "SP2", useScene = "" });
-			items.Inti();
 			items.SetItemsCount(JSON.ParseJSON("{\"SP1\":\"1\",\"SP2\":\"0\"}"), true);
 			run.server.Reply("storage/use/", "{\"props\":{\"SP1\":\"0\"}}");
 			PlayerData.singleTon.PopLowEnergy();

@@ -25,7 +25,6 @@ public class J11BattleResultTests
 		result.stars = Enumerable.Range(0, 3).Select(i => Engine.Spawn<TweenScale>().gameObject).ToArray();
 		result.winBoardSpriteName = new[] { "Win_en", "Win_cn" };
 		result.loseBoardSpriteName = new[] { "Lose_en", "Lose_cn" };
-		Campaign.AwardWindow();
 		result.StartCoroutine(Finish(result, win));
 		Engine.RunUntil(() => AwardDisplayer.singleTon.curWindow || Application.loadedLevelName == "LevelSelect", 100);
 		return result;

@@ -7,7 +7,6 @@ public class J15MopUpTests
 	static SearchManager Panel(GameRun run, string remain)
 	{
 		run.Start();
-		Campaign.AwardWindow();
 		SearchManager.buyTimeCost = 5;
 		PlayerData.singleTon.playerEnergy = 50;
 		PlayerData.singleTon.playerGem = 100;

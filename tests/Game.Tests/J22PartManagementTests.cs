@@ -102,7 +102,7 @@ public class J22PartManagementTests
 		using (var run = new GameRun())
 		{
 			run.Start();
-			ItemManager.singleTon.myItemDic["SUPERCHIP"] = new ConsumeItem { key = "SUPERCHIP", count = 3 };
+			ItemManager.singleTon.myItemDic["SUPERCHIP"].count = 3;
 			var manager = Scene("Factory_Shard{st}0", "", "{\"AV-M3LT\":{\"grade\":\"1\",\"need\":\"10\"},\"AV-M4\":{\"grade\":\"2\",\"need\":\"10\"}}");
 			PlayerData.singleTon.SetShardsCount(JSON.ParseJSON("{\"AV-M3LT\":\"12\",\"AV-M4\":\"8\"}"));
 			manager.StartCoroutine(manager.GotoShardExchange());

@@ -11,8 +11,6 @@ public class J26ItemBoxTests
 	{
 		run.Start();
 		var items = ItemManager.singleTon;
-		items.myItems.Add(new ConsumeItem { key = "BUFF3", useScene = "", canPurchase = true });
-		items.Inti();
 		items.ItemAdjust(JSON.ParseJSON("{\"BUFF3\":{\"value\":\"0.2\",\"price\":\"10\",\"incr\":[\"5\",\"30\"]}}"));
 		items.SetItemsCount(JSON.ParseJSON("{\"BUFF3\":\"" + count + "\"}"), true);
 		run.server.Reply("storage/bought_info/", "{\"bought_info\":{\"BUFF3\":[\"1\",\"5\"]}}");

@@ -10,8 +10,6 @@ public class J27AmmoShopTests
 	static AmmItemDisplayer OpenAmmoShop(GameRun run, string bought, int badges)
 	{
 		run.Start();
-		ItemManager.singleTon.myItems.Add(new ConsumeItem { key = "BP1", useScene = "" });
-		ItemManager.singleTon.Inti();
 		ItemManager.singleTon.SetItemsCount(JSON.ParseJSON("{\"BP1\":\"2\"}"), true);
 		ShopManager.singleTon.IntiAmmItem(JSON.ParseJSON("{\"m1\":{\"type\":\"props\",\"value\":\"BP1,2\",\"badge\":\"30\",\"limit\":\"3\"}}"));
 		ShopManager.singleTon.SetAmmItemBrought(JSON.ParseJSON("{\"m1\":\"" + bought + "\"}"), true);

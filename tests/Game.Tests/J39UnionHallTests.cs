@@ -88,7 +88,6 @@ public class J39UnionHallTests
 		using (var run = new GameRun())
 		{
 			LogInAsMember(run, 500);
-			ItemManager.singleTon.myItemDic["SP1"] = new ConsumeItem { key = "SP1" };
 			run.server.Reply("gshop/info/", "{\"shop1\":{\"101\":{\"type\":\"props\",\"value\":\"SP1,5\",\"dkp\":\"200\",\"bought\":[\"0\",\"3\"],\"remain\":\"10\"},"
 				+ "\"102\":{\"type\":\"props\",\"value\":\"SP1,1\",\"dkp\":\"10\",\"bought\":[\"2\",\"2\"],\"remain\":\"10\"}},\"shop2\":{},\"reset_remain\":\"3600\"}");
 			Application.LoadLevel("UnionShop");

@@ -78,7 +78,6 @@ public class J46ReportsTests
 			var manager = OpenReports(run, "{\"sys\":[" + Report("2014-05-02-09-00-00", "frd_add", "Tom") + "]}", "FuckSlaveholder");
 			var row = manager.reportRoot.GetChild(0).GetComponent<ReportUIItem>();
 			PlayerData.singleTon.playerBattleEnergy = 1;
-			foreach (var key in new[] { "BP1", "BP2" }) ItemManager.singleTon.myItemDic[key] = new ConsumeItem { key = key };
 			row.SendMessage("GoGet");
 			Engine.RunUntil(() => false, 5);
 			Assert.Equal(LocLang.GetLocString("Item_UseAmmoItems") + "<meow>BP1<meow>BP2", PopupManager.singleTon.displayingInfoList.Last());
