@@ -103,13 +103,12 @@ public class AdvanceEquipData
 		{
 			icon = Resources.Load("Icon/" + myBaseEquipType + "/Small/" + key + "_small") as Texture2D;
 
-			if(icon) AddTagToIcon((Texture2D)icon);
+			if(icon) icon = AddTagToIcon((Texture2D)icon);
 		}
 
-		// Runs on every call, so tags are stamped onto a fresh texture copy each time.
-		if(icon) icon = AddTagToIcon((Texture2D)icon);
+		// Tags are stamped once, onto a texture copy made when the icon is first loaded.
 		// 如果加载不到资源，显示默认值
-		else icon = Resources.Load("nopic") as Texture2D;
+		if(!icon) icon = Resources.Load("nopic") as Texture2D;
 
 		return icon;
 	}
