@@ -27,6 +27,7 @@ public class BullShitManager : MonoBehaviour
 		// With null or empty data, the panel is not activated and nothing is displayed.
 		if (bullshits == null || bullshits.Count == 0)
 		{
+			displaying = false;
 			return;
 		}
 		gameObject.SetActive(true);
