@@ -17,6 +17,7 @@ public class CameraShot : MonoBehaviour {
 			loadingImg = new Texture2D( 10 , 10 );
 			
 			loadingImg.ReadPixels( new Rect(0, 0, 10 , 10) , 0, 0);
+			loadingImg.Apply();
         	// Restores the render target that was active before the copy.
         	RenderTexture.active = old_rt;
 		
