@@ -238,9 +238,9 @@ public class DuoBaoManager : MonoBehaviour
         yield return null;
         if (SeizeDatas.Count != 0)
         {
-            // Always builds four rows, so SeizeDatas needs at least 4*(refreshFrequency+1)
-            // entries; a reply of fewer than four throws here.
-            for (int i = 0; i < 4; i++)
+            // Builds up to four rows from the current page; a shorter page shows only the
+            // entries it has.
+            for (int i = 0; i < 4 && 4 * refreshFrequency + i < SeizeDatas.Count; i++)
             {
                 newSeizeDisplay = Instantiate(SeizePrefab) as DuoBaoDisplayer;
                 newSeizeDisplay.transform.parent = SeizeRoot;

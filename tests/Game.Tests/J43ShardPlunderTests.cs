@@ -60,9 +60,11 @@ public class J43ShardPlunderTests
 			var bot = rows.Single(r => r.nameLable.text == "Bot");
 			Assert.Equal(LocLang.GetLocString("DuoBao_lv") + "\n18", bot.infoLable1.text);
 			Assert.Equal(LocLang.GetLocString("DuoBao_gaiLu") + "\n[4159FF]" + LocLang.GetLocString("DuoBao_jiaoGao") + "[-]", bot.infoLable2.text);
+			run.server.Reply("activity/loot/refresh/", Opponents.Substring(0, Opponents.IndexOf(",\"u_4\"")) + "}");
 			duoBao.SendMessage("butRefresh");
 			Engine.RunUntil(() => false, 5);
 			Assert.Equal(2, run.server.Requests.Count(r => r.path == "activity/loot/refresh"));
+			Assert.Equal(3, duoBao.SeizeRoot.GetComponentsInChildren<DuoBaoDisplayer>().Length);
 			bot = duoBao.SeizeRoot.GetComponentsInChildren<DuoBaoDisplayer>().Single(r => r.nameLable.text == "Bot");
 
 			run.server.Reply("activity/loot/preprocess/", "{\"enemy\":{\"tanks\":{},\"formation\":\"\"}}");
