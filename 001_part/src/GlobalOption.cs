@@ -66,6 +66,9 @@ public class GlobalOption : MonoBehaviour
             singleTon = this;
 
             DontDestroyOnLoad(gameObject);
+            // Server replies and saved values write numbers with a "." decimal point, so they are
+            // read and written in the invariant culture whatever the device's locale.
+            System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         }
         else if (singleTon != this)
         {

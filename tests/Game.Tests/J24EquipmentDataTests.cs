@@ -19,6 +19,7 @@ public class J24EquipmentDataTests
 	{
 		using (var run = new GameRun())
 		{
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 			run.Start();
 			Import(run, "\"11\":{\"id\":\"AV-M3LT\",\"lv\":\"3\",\"maxlv\":\"20\",\"exp\":\"30\",\"nextexp\":\"90\",\"hp\":\"1200\",\"dmg1\":\"40\",\"spd1\":\"2\",\"leading\":\"5\"}");
 
