@@ -216,7 +216,10 @@ public class GenricIcon : MonoBehaviour
 
 		for (i = tagList.Count - 1; i >= 0; i--)
 			if (tagList[i] != null)
+			{
+				Destroy(tagList[i].material);
 				Destroy(tagList[i].gameObject);
+			}
 		tagList.Clear();
 
 		if ((iconBG != null))
@@ -274,6 +277,7 @@ public class GenricIcon : MonoBehaviour
 			tempTex.transform.localScale = icon.transform.localScale * 0.2f;
 			tempTex.material = new Material(Shader.Find("Unlit/Transparent Colored"));
 			tempTex.mainTexture = tagss[0];
+			tagList.Add(tempTex);
 		}
 	}
 
