@@ -126,7 +126,8 @@ public class MeshMerger : MonoBehaviour {
         this.me.triangles = triangles;
         this.me.bindposes = bindposes;
         this.me.colors = colors;
-        this.myMF = (MeshFilter)this.gameObject.AddComponent(typeof(MeshFilter));
+        this.myMF = (MeshFilter)this.gameObject.GetComponent(typeof(MeshFilter));
+        if (!this.myMF) this.myMF = (MeshFilter)this.gameObject.AddComponent(typeof(MeshFilter));
         this.myMF.mesh = this.me;
         this.mySkinnedMeshRenderer = (SkinnedMeshRenderer)this.gameObject.AddComponent(typeof(SkinnedMeshRenderer));
         this.mySkinnedMeshRenderer.sharedMesh = this.myMF.mesh;
