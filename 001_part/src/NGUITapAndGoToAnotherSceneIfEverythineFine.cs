@@ -49,6 +49,8 @@ public class NGUITapAndGoToAnotherSceneIfEverythineFine : MonoBehaviour
 			}
 		}
 
+		if (!string.IsNullOrEmpty(keyCode))
+			NGUITapAndGoToAnotherScene.sceneKeyCode = keyCode;
 		StartCoroutine(ApplicationLoader.singleTon.LoadLevel(targetScene));
 
 	}
