@@ -141,10 +141,11 @@ public class Player : MonoBehaviour {
         // buys random valid units until one purchase fails.
         if (this.targetResource == 0) this.targetResource = UnityEngine.Random.Range(1000, 6000); else if (!(this.GetResource() < this.targetResource)) {
             this.targetResource = 0;
+            if (!Array.Exists(this.myUnits, u => u != null && u.isValid)) return;
             while (true) {
                 Player.i = UnityEngine.Random.Range(0, this.myUnits.Length);
-                // This only ends when BuildUnit fails. If no entry of myUnits is valid, the loop
-                // never exits.
+                // This only ends when BuildUnit fails. The loop is skipped when no entry of myUnits is
+                // valid.
                 if (this.myUnits[Player.i] != null && this.myUnits[Player.i].isValid && !this.BuildUnit(Player.i)) return;
             }
         }
