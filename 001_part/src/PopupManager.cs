@@ -101,11 +101,11 @@ public class PopupManager : MonoBehaviour
                     = prefabRoot.localPosition
                       = new Vector3(prefabRoot.localPosition.x,
                           myRoot.manualHeight * offset.y, prefabRoot.localPosition.z);
-                // X is also built from offset.y, divided by the ratio. offset.x is never read.
+                // X is built from offset.x, divided by the ratio.
                 prefabRoot.localPosition =
                     prefabRoot.localPosition
                     = prefabRoot.localPosition
-                      = new Vector3(myRoot.manualHeight * offset.y / screenRatio,
+                      = new Vector3(myRoot.manualHeight * offset.x / screenRatio,
                           prefabRoot.localPosition.y, prefabRoot.localPosition.z);
             }
         }
@@ -150,7 +150,7 @@ public class PopupManager : MonoBehaviour
             singleTon.prefabRoot.localPosition
             = singleTon.prefabRoot.localPosition
               = new Vector3(
-                  singleTon.myRoot.manualHeight*singleTon.offset.y/
+                  singleTon.myRoot.manualHeight*singleTon.offset.x/
                   singleTon.screenRatio, singleTon.prefabRoot.localPosition.y,
                   singleTon.prefabRoot.localPosition.z);
     }
