@@ -79,16 +79,16 @@ public class SelectablePartDisplayer : MonoBehaviour
             else if (equip.myBaseType.key == "Turret")
                 this.infoLabel3.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(GlobalFormulaForEquipSystem.GetACutFormString(SelectablePartDisplayer.CSFirePower), "\n"), equip.GetProp("Dps").ToString("f1"));
         }
-        // This check runs even for an empty or invalid slot and reads myEquip.myAdvanceType, so
-        // the part passed in must not be null whenever the reporter is assigned.
-        if ((bool)((UnityEngine.Object)this.myTurtReporter) && this.myEquip.myAdvanceType.key == "Chassic_T2")
+        // This check runs even for an invalid slot and reads myEquip.myAdvanceType; a null part
+        // is skipped.
+        if ((bool)((UnityEngine.Object)this.myTurtReporter) && this.myEquip != null && this.myEquip.myAdvanceType.key == "Chassic_T2")
         {
             this.myTurtReporter.myIndex = "BuildTank_4";
             ((Behaviour)this.myTurtReporter).enabled = true;
         }
         else
         {
-            if ((bool)((UnityEngine.Object)this.myTurtReporter) && this.myEquip.myAdvanceType.key == "Turret_TB_Cannon_T1")
+            if ((bool)((UnityEngine.Object)this.myTurtReporter) && this.myEquip != null && this.myEquip.myAdvanceType.key == "Turret_TB_Cannon_T1")
             {
                 this.myTurtReporter.myIndex = "BuildTank_6";
                 ((Behaviour)this.myTurtReporter).enabled = true;
