@@ -162,10 +162,10 @@ public class SellPartDisplayer : MonoBehaviour
 			{
 				System.Collections.Generic.List<string> list = equip.GetPorpStrListForPopupDisplay();
 				// Fills only as many labels as both sides allow; with fewer strings, remaining
-				// labels keep their earlier text.
-				for (var i = 0; i < Mathf.Min(infoLabel.Length, list.Count); i++)
+				// labels are blanked.
+				for (var i = 0; i < infoLabel.Length; i++)
 				{
-					infoLabel[i].text = list[i].Replace("[00ff00]", string.Empty).Replace("  ", "\n");
+					infoLabel[i].text = (i < list.Count) ? list[i].Replace("[00ff00]", string.Empty).Replace("  ", "\n") : string.Empty;
 				}
 			}
 		}
