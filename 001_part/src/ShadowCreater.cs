@@ -136,6 +136,6 @@ public class ShadowCreater : MonoBehaviour {
     }
     public virtual void LateUpdate() {
         // Keeps the shadow at a fixed world offset, so it does not rotate with the object.
-        if (this.myTF) this.shadowTF.position = this.myTF.position + this.shadowOffset;
+        if (this.myTF && this.shadowTF) this.shadowTF.position = this.myTF.position + this.shadowOffset;
     }
 }
