@@ -187,7 +187,7 @@ public class SupportManager : UnityEngine.MonoBehaviour
 			{
 				text += "{next}";
 			}
-			text += supportCD[i].ToString("yy-MM-dd-HH-mm-ss");
+			text += supportCD[i].ToString();
 		}
 		return text;
 	}
