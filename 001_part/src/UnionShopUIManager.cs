@@ -103,6 +103,10 @@ public class UnionShopUIManager : MonoBehaviour
 			// The server sends the remaining seconds as a string, so it is parsed here.
 			remainTime = float.Parse(resultHash.hash["reset_remain"] as string);
 		}
+		else
+		{
+			yield break;
+		}
 		// Each entry in "shop1" becomes one row in the first tab, and its hash key becomes the
 		// item key.
 		unionItemList.Clear();
