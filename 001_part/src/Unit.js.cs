@@ -329,6 +329,10 @@ public class Unit : MonoBehaviour
                     if (myEngineRate < 0) {
                         myEngineRate = 0;
                     }
+
+                    if (staticTurret) {
+                        StaticTurretToward(myTargetNearestPos);
+                    }
                 }
 
                 myTF.position += myTF.forward * myEngineRate * chassicSpt.mySpeed * Time.deltaTime;
@@ -879,7 +883,9 @@ public class Unit : MonoBehaviour
                 // current target point.
                 if (owner && owner != myTarget && CalDistanse(owner.myTF.position) < CalDistanse(myTargetNearestPos)) {
                     myTarget = owner;
-                    myStat = UnitStat.chasingEnemy;
+                    if (myStat != UnitStat.controledByPlayer) {
+                        myStat = UnitStat.chasingEnemy;
+                    }
                 }
             }
 

@@ -191,6 +191,15 @@ public class J10BattleTests
 			Engine.RunUntil(() => unit.lastBeenHit > 0, 200);
 			Assert.Equal(near, unit.myTarget);
 			Assert.Equal(UnitStat.chasingEnemy, unit.myStat);
+
+			unit.SetUnitAsHero();
+			unit.myTarget = far;
+			unit.myTargetNearestPos = far.myTF.position;
+			unit.lastBeenHit = 0;
+			game.CreatBullet(0, near.myTF, unit, unit.myTF.position, near, 10, 50, null);
+			Engine.RunUntil(() => unit.lastBeenHit > 0, 200);
+			Assert.Equal(near, unit.myTarget);
+			Assert.Equal(UnitStat.controledByPlayer, unit.myStat);
 		}
 	}
 }
