@@ -21,7 +21,12 @@ public class UnitTagDisplayer : MonoBehaviour
 		for(i=tagList.Count-1;i>=0;i--)
 		{
 			if(tagList[i])
+			{
+				UITexture oldTex=tagList[i].GetComponent<UITexture>();
+				if(oldTex!=null && oldTex.material!=null)
+					Destroy(oldTex.material);
 				Destroy(tagList[i]);
+			}
 		}
 		tagList.Clear();
 		if(list!=null && list.Count>0)
