@@ -441,8 +441,9 @@ public class UnityAssemblyManager : MonoBehaviour
 			for(i=1;i<=5;i++)
 			if(resultHash.hash.ContainsKey(string.Empty+i)){
 				EquipInstance eq=PlayerData.singleTon.GetAEquip(resultHash.hash[string.Empty+i] as string);
-				curUnitEditing.ChangePart(i,eq);
+				List<EquipInstance> changeBackEquips=curUnitEditing.ChangePart(i,eq);
 				PlayerData.singleTon.RemoveAEquip(eq);
+				PlayerData.singleTon.AddEquipList(changeBackEquips);
 			}
 			ResetData();
 		}

@@ -91,6 +91,12 @@ public class J21UnitAssemblyTests
 			Assert.Equal(new[] { "12" }, PlayerData.singleTon.playerParts.Select(p => p.webId));
 			Assert.Equal("13", PlayerData.singleTon.playerUnits[0].myParts[2].webId);
 			Assert.Equal("生命  [00ff00]1320.0[-]", assembly.uitPropDisplayer[1].text);
+
+			run.server.Reply("equip/teqp/onekey_setup/", "{\"2\":\"12\"}");
+			assembly.StartCoroutine(assembly.OneClickEquip());
+			Engine.RunUntil(() => PlayerData.singleTon.playerUnits[0].myParts[2].webId == "12", 100);
+			Assert.Equal("12", PlayerData.singleTon.playerUnits[0].myParts[2].webId);
+			Assert.Equal(new[] { "13" }, PlayerData.singleTon.playerParts.Select(p => p.webId));
 		}
 	}
 
