@@ -110,12 +110,15 @@ public class UpgradeTargetDisplayer : MonoBehaviour
             equipingCheck.gameObject.SetActive(true);
             if (equip.myBaseType.key != "Chassic" && equip.myBaseType.key != "Driver")
                 equipingCheck.material.mainTexture = equipEquiping;//装配已装备的部件
+            else
+                equipingCheck.material.mainTexture = tankEquiping;
             // The prefix sorts equipped items ("0") before unequipped ones ("1") when rows are
             // ordered by name.
             name = "0" + myEquip.GetRarityString(true);
         }
         else
         {
+            equipingCheck.gameObject.SetActive(false);
             name = "1" + myEquip.GetRarityString(true);
         }
         if (myTurtReporter && myEquip.myAdvanceType.key == "AV-M3LT")
