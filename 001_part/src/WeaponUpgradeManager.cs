@@ -25,8 +25,9 @@ public class WeaponUpgradeManager : MonoBehaviour {
 		playerEquipStr = PlayerPrefSec.GetString("playerEquipStr");
 		playerBackpackStr = PlayerPrefSec.GetString("playerBackpackStr");
 		print("测试");
-		// This literal replaces the value just loaded from prefs, so startup always builds two
-		// units from this string.
+		// This literal is used only when nothing was loaded from prefs, so a first startup builds
+		// two units from this string.
+		if (string.IsNullOrEmpty(playerEquipStr))
 		playerEquipStr = "抗抗{part}Chassic_T5{n}Chassic_Good{n}0{part}Turret_TB_Cannon_T1{n}Turret_Good{n}0{part}Turret_TB_Cannon_T1{n}Turret_Good{n}0{part}Turret_TB_Cannon_T1{n}Turret_Good{n}0{part}Turret_TB_Cannon_T1{n}Turret_Good{n}0{part}Turret_TB_Cannon_T1{n}Turret_Good{n}0{unit}抗抗{part}Chassic_T5{n}Chassic_Good{n}0{part}Turret_TB_Cannon_T1{n}Turret_Good{n}0{part}Turret_TB_Cannon_T1{n}Turret_Good{n}0{part}Turret_TB_Cannon_T1{n}Turret_Good{n}0{part}Turret_TB_Cannon_T1{n}Turret_Good{n}0{part}Turret_TB_Cannon_T1{n}Turret_Good{n}0";
 		StrToEquipList(playerEquipStr, playerBackpackStr);
 	}
