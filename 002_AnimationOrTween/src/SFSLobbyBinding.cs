@@ -20,6 +20,7 @@ public class SFSLobbyBinding : MonoBehaviour
 	private static string privateZone = string.Empty;
 	private static bool needLogin = false;
 	private static bool isLoggedIn = false;
+	private static bool isManualDisconnect = false;
 
 	private static int privateMessageSum = 100;
 	private static List<string> needJoinRooms = new List<string>();
@@ -80,6 +81,7 @@ public class SFSLobbyBinding : MonoBehaviour
 
 		// 2. create a new SmartFoxClient instance
 		smartFox = new SmartFox(true);
+		isManualDisconnect = false;
 
 		// 3. register event listeners
 		smartFox.AddEventListener(SFSEvent.CONNECTION, OnConnection);
@@ -106,6 +108,7 @@ public class SFSLobbyBinding : MonoBehaviour
 	{
 		if (smartFox != null)
 		{
+			isManualDisconnect = true;
 			smartFox.KillConnection();
 		}
 	}
@@ -570,7 +573,8 @@ public class SFSLobbyBinding : MonoBehaviour
 		needLogin = isLoggedIn;
 		isLoggedIn = false;
 
-		Init(privateServerName, privateServerPort); // init, and connect smartfox server again
+		if (isManualDisconnect == false)
+			Init(privateServerName, privateServerPort); // init, and connect smartfox server again
 
 		string reason = (string)evt.Params["reason"];
 
