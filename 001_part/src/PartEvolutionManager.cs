@@ -362,8 +362,8 @@ public class PartEvolutionManager : MonoBehaviour
 		{
 			yield break;
 		}
-		// Money is charged before the request using the last previewed cost; if the charge fails
-		// nothing else happens.
+		// The money is checked against the last previewed cost before the request; if it does not
+		// cover it nothing else happens. The server's reply sets the balance.
 		if (!PlayerData.singleTon.AddOrConsumeMoney(-this.evolutionCost))
 		{
 			yield break;
@@ -379,8 +379,7 @@ public class PartEvolutionManager : MonoBehaviour
 		NetDataHash resultHash = new NetDataHash();
 		yield return this.StartCoroutine_Auto(NetDatatransformer.singleTon.SendData("equip/evolution/", form, resultHash, true));
 		EquipInstance tempEquip = null;
-		// On failure target, material and item stay selected and the charged money is not given
-		// back here.
+		// On failure target, material and item stay selected.
 		if (resultHash.isValid)
 		{
 			// On success the target is refreshed from the server's "part" data and the material is

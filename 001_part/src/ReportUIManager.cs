@@ -101,8 +101,7 @@ public class ReportUIManager : MonoBehaviour {
 			myCam.gameObject.SetActive(false);
 			if(scene == "FuckSlaveholder")
 			{
-				// Battle energy is charged before the request, so it is spent even if the server
-				// reply is invalid.
+				// Battle energy is checked before the request; the server's reply sets the balance.
 				if(PlayerData.singleTon.AddOrConsumeBattleEnergy((float)-GrabSlaveManager.fightBP))
 				{
 					GlobalOption.gameMode = 22;

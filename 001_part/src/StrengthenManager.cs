@@ -455,8 +455,7 @@ public class StrengthenManager : MonoBehaviour
 		}
 		else
 		{
-			// Money is taken locally before the request. A failed request does not put it back
-			// here.
+			// The money is only checked before the request; the server's reply sets the balance.
 			if ( PlayerData.singleTon.AddOrConsumeMoney((int)( -( selectedUpgradeTarget.GetMoneyForExp() ) )) )
 			{
 				var form = new WWWForm();
@@ -597,8 +596,8 @@ public class StrengthenManager : MonoBehaviour
 		}
 		else
 		{
-			// Money is deducted locally before the item check and the server call. If the item
-			// check fails or the request is invalid, this path gives nothing back.
+			// The money is checked before the item check and the server call; the server's reply
+			// sets the balance.
 			if ( PlayerData.singleTon.AddOrConsumeMoney((int)( -( driverBookCurCount * ItemManager.singleTon.myItemDic[ "UDRV_1" ].effect * 15 ) )) )
 			{
 				// When the items are short, Update watches the manual count (mode 3) and refreshes

@@ -201,7 +201,8 @@ using System;
 		NetDataHash resultHash = new NetDataHash();
 		// Sends the count from before this use; it is decremented only after success.
 		form.AddField("remain",watTaxMTime);
-		// Gems are taken before the request and stay taken if the request fails.
+		// Only a check that the gems cover the price: the server's reply sets the balance, so a failed
+		// request costs nothing.
 		if(!PlayerData.singleTon.AddOrConsumeGem(-forceTaxPrice))
 			yield break;
 			

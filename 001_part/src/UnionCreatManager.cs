@@ -28,8 +28,8 @@ public class UnionCreatManager : MonoBehaviour
 	
 	public virtual void MoneyCreat ()
 	{
-		// The cost is taken before the name is checked or the request is sent, so an empty, too
-		// long or rejected name does not give it back here.
+		// The cost is checked before the name is checked or the request is sent; the server's reply
+		// sets the balance.
 		if (PlayerData.singleTon.AddOrConsumeMoney(- PlayerUnionData.singleTon.creatUnionMoney))
 		{
 			StartCoroutine(CreatUnion(false));

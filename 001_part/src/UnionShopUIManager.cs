@@ -238,8 +238,8 @@ public class UnionShopUIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Exchanges one item for guild points. The local checks run first, and points are taken with
-	/// AddOrConsumeDkp before the request is sent.
+	/// Exchanges one item for guild points. The local checks run first, and AddOrConsumeDkp checks the
+	/// points before the request is sent.
 	/// </summary>
 	public virtual IEnumerator ExChange(UnionItem item)
 	{

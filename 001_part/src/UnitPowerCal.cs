@@ -29,8 +29,7 @@ public class UnitPowerCal : MonoBehaviour {
 
 		if ( unitData.isValid ){
 			
-			// Only the level 1 unit is checked and recounted; the other two are rated straight
-			// after import.
+			// Only the level 1 unit is checked; CalBattleRank recounts each unit before rating it.
 			unitData.ReCountUnitRawData();
 			
 			myUnitPower = unitData.CalBattleRank();
