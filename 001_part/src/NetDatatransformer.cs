@@ -294,69 +294,69 @@ public class NetDatatransformer : MonoBehaviour {
 							// and the teqps/parts and tchips/chips merges.
 							returnHash.isValid = true;
 							if(returnHash.hash.Contains("money")){
-								object james = returnHash.hash["money"];
+								object money = returnHash.hash["money"];
 								// Casting a non-string object to string throws, so a numeric JSON
 								// value ends in the catch block and marks the reply invalid.
-								if(!(james is string)){
-									james = (string) james;
+								if(!(money is string)){
+									money = (string) money;
 								}
 								// TryParse writes 0 to the field when parsing fails, so a
 								// malformed value resets the stat rather than keeping the old one.
-								int.TryParse((string) james, out PlayerData.singleTon.playerMoney);
+								int.TryParse((string) money, out PlayerData.singleTon.playerMoney);
 							}
 							if(returnHash.hash.Contains("gem")){
-								object james2 = returnHash.hash["gem"];
-								if(!(james2 is string)){
-									james2 = (string) james2;
+								object gem = returnHash.hash["gem"];
+								if(!(gem is string)){
+									gem = (string) gem;
 								}
-								int.TryParse((string) james2, out PlayerData.singleTon.playerGem);
+								int.TryParse((string) gem, out PlayerData.singleTon.playerGem);
 							}
 							if(returnHash.hash.Contains("gem_dec")){
-								object james3 = returnHash.hash["gem_dec"];
-								if(!(james3 is string)){
-									james3 = (string) james3;
+								object gemDec = returnHash.hash["gem_dec"];
+								if(!(gemDec is string)){
+									gemDec = (string) gemDec;
 								}
 								// int.Parse throws on bad input, which invalidates the whole
 								// reply, unlike the TryParse fields around it.
-								ConsumeActivityManager.UpDateConsumeGem(int.Parse((string) james3));
+								ConsumeActivityManager.UpDateConsumeGem(int.Parse((string) gemDec));
 							}
 							if(returnHash.hash.Contains("badge")){
-								object james4 = returnHash.hash["badge"];
-								if(!(james4 is string)){
-									james4 = (string) james4;
+								object badge = returnHash.hash["badge"];
+								if(!(badge is string)){
+									badge = (string) badge;
 								}
-								int.TryParse((string) james4, out PlayerData.singleTon.playerBadge);
+								int.TryParse((string) badge, out PlayerData.singleTon.playerBadge);
 							}
 							if(returnHash.hash.Contains("sp")){
-								object james5 = returnHash.hash["sp"];
-								if(!(james5 is string)){
-									james5 = (string) james5;
+								object sp = returnHash.hash["sp"];
+								if(!(sp is string)){
+									sp = (string) sp;
 								}
-								double.TryParse((string) james5, out PlayerData.singleTon.playerEnergy);
+								double.TryParse((string) sp, out PlayerData.singleTon.playerEnergy);
 							}
 							if(returnHash.hash.Contains("maxsp")){
-								object james6 = returnHash.hash["maxsp"];
-								if(!(james6 is string)){
-									james6 = (string) james6;
+								object maxSp = returnHash.hash["maxsp"];
+								if(!(maxSp is string)){
+									maxSp = (string) maxSp;
 								}
-								float.TryParse((string) james6, out PlayerData.singleTon.playerEnergyMax);
+								float.TryParse((string) maxSp, out PlayerData.singleTon.playerEnergyMax);
 								// The fuel display is refreshed only when the cap changes, not
 								// when the current energy changes.
 								StaticUIManager.singleTon.FuelCapChanged();
 							}
 							if(returnHash.hash.Contains("bp")){
-								object james7 = returnHash.hash["bp"];
-								if(!(james7 is string)){
-									james7 = (string) james7;
+								object bp = returnHash.hash["bp"];
+								if(!(bp is string)){
+									bp = (string) bp;
 								}
-								double.TryParse((string) james7, out PlayerData.singleTon.playerBattleEnergy);
+								double.TryParse((string) bp, out PlayerData.singleTon.playerBattleEnergy);
 							}
 							if(returnHash.hash.Contains("maxbp")){
-								object james8 = returnHash.hash["maxbp"];
-								if(!(james8 is string)){
-									james8 = (string) james8;
+								object maxBp = returnHash.hash["maxbp"];
+								if(!(maxBp is string)){
+									maxBp = (string) maxBp;
 								}
-								float.TryParse((string) james8, out PlayerData.singleTon.playerBattleEnergyMax);
+								float.TryParse((string) maxBp, out PlayerData.singleTon.playerBattleEnergyMax);
 							}
 							if(returnHash.hash.Contains("pow")){
 								// Using "as string" makes a non-string value parse as null, which
@@ -367,10 +367,10 @@ public class NetDatatransformer : MonoBehaviour {
 							// share, and teqps is removed so equipment is imported only once.
 							if(returnHash.hash.Contains("teqps")){
 								if(returnHash.hash.Contains("parts")){
-									System.Collections.IEnumerator james9 = (returnHash.hash["teqps"] as Hashtable).GetEnumerator();
-									while (james9.MoveNext())
+									System.Collections.IEnumerator teqpsEntries = (returnHash.hash["teqps"] as Hashtable).GetEnumerator();
+									while (teqpsEntries.MoveNext())
 									{
-										DictionaryEntry hashEntry = (DictionaryEntry) james9.Current;
+										DictionaryEntry hashEntry = (DictionaryEntry) teqpsEntries.Current;
 										(returnHash.hash["parts"] as Hashtable)[hashEntry.Key as string] = hashEntry.Value as Hashtable;
 									}
 								} else {
@@ -401,25 +401,25 @@ public class NetDatatransformer : MonoBehaviour {
 								oldLevel = oldLevel + foo1 / foo2;
 							}
 							if(returnHash.hash.Contains("exp")){
-								object james10 = returnHash.hash["exp"];
-								if(!(james10 is string)){
-									james10 = (string) james10;
+								object exp = returnHash.hash["exp"];
+								if(!(exp is string)){
+									exp = (string) exp;
 								}
-								int.TryParse((string) james10, out PlayerData.singleTon.playerExp);
+								int.TryParse((string) exp, out PlayerData.singleTon.playerExp);
 							}
 							if(returnHash.hash.Contains("upexp")){
-								object james11 = returnHash.hash["upexp"];
-								if(!(james11 is string)){
-									james11 = (string) james11;
+								object upExp = returnHash.hash["upexp"];
+								if(!(upExp is string)){
+									upExp = (string) upExp;
 								}
-								int.TryParse((string) james11, out PlayerData.singleTon.playerExpToNext);
+								int.TryParse((string) upExp, out PlayerData.singleTon.playerExpToNext);
 							}
 							if(returnHash.hash.Contains("level")){
-								object james12 = returnHash.hash["level"];
-								if(!(james12 is string)){
-									james12 = (string) james12;
+								object level = returnHash.hash["level"];
+								if(!(level is string)){
+									level = (string) level;
 								}
-								int.TryParse((string) james12, out PlayerData.singleTon.playerLevel);
+								int.TryParse((string) level, out PlayerData.singleTon.playerLevel);
 								PlayerData.singleTon.playerLevelString = string.Empty + PlayerData.singleTon.playerLevel;
 							}
 							if(PlayerData.singleTon.playerExpToNext <= 0){
@@ -436,42 +436,42 @@ public class NetDatatransformer : MonoBehaviour {
 								ChongJiJiangLiMessage.singleTon.updataLevelValue();
 							}
 							if(returnHash.hash.Contains("lv_up")){
-								object james13 = returnHash.hash["lv_up"];
-								if(!(james13 is string)){
-									james13 = (string) james13;
+								object lvUp = returnHash.hash["lv_up"];
+								if(!(lvUp is string)){
+									lvUp = (string) lvUp;
 								}
-								if(int.Parse((string) james13) > 0){
+								if(int.Parse((string) lvUp) > 0){
 									SupportManager.singleTon.CoolDownAllSupports();
 								}
 							}
 							if(returnHash.hash.Contains("exp_add")){
-								object james14 = returnHash.hash["exp_add"];
-								if(!(james14 is string)){
-									james14 = (string) james14;
+								object expAdd = returnHash.hash["exp_add"];
+								if(!(expAdd is string)){
+									expAdd = (string) expAdd;
 								}
-								int.TryParse((string) james14, out PlayerData.singleTon.playerXpChange);
+								int.TryParse((string) expAdd, out PlayerData.singleTon.playerXpChange);
 							}
 							if(returnHash.hash.Contains("pvp_level")){
-								object james15 = returnHash.hash["pvp_level"];
-								if(!(james15 is string)){
-									james15 = (string) james15;
+								object pvpLevel = returnHash.hash["pvp_level"];
+								if(!(pvpLevel is string)){
+									pvpLevel = (string) pvpLevel;
 								}
-								int.TryParse((string) james15, out PlayerData.singleTon.playerPvpLevel);
+								int.TryParse((string) pvpLevel, out PlayerData.singleTon.playerPvpLevel);
 								PlayerData.singleTon.playerPvpLevelString = string.Empty + PlayerData.singleTon.playerPvpLevel;
 							}
 							if(returnHash.hash.Contains("pvp_exp")){
-								object james16 = returnHash.hash["pvp_exp"];
-								if(!(james16 is string)){
-									james16 = (string) james16;
+								object pvpExp = returnHash.hash["pvp_exp"];
+								if(!(pvpExp is string)){
+									pvpExp = (string) pvpExp;
 								}
-								int.TryParse((string) james16, out PlayerData.singleTon.playerPvpExp);
+								int.TryParse((string) pvpExp, out PlayerData.singleTon.playerPvpExp);
 							}
 							if(returnHash.hash.Contains("pvp_cd")){
-								object james17 = returnHash.hash["pvp_cd"];
-								if(!(james17 is string)){
-									james17 = (string) james17;
+								object pvpCd = returnHash.hash["pvp_cd"];
+								if(!(pvpCd is string)){
+									pvpCd = (string) pvpCd;
 								}
-								float.TryParse((string) james17, out Timer.singleTon.pvpCd);
+								float.TryParse((string) pvpCd, out Timer.singleTon.pvpCd);
 								// A positive cooldown gets 3 extra seconds; a zero or negative
 								// cooldown is left as it is.
 								if(!(Timer.singleTon.pvpCd <= 0)){
@@ -479,11 +479,11 @@ public class NetDatatransformer : MonoBehaviour {
 								}
 							}
 							if(returnHash.hash.Contains("free_war")){
-								object james18 = returnHash.hash["free_war"];
-								if(!(james18 is string)){
-									james18 = (string) james18;
+								object freeWar = returnHash.hash["free_war"];
+								if(!(freeWar is string)){
+									freeWar = (string) freeWar;
 								}
-								double.TryParse((string) james18, out Timer.freewar);
+								double.TryParse((string) freeWar, out Timer.freewar);
 							}
 							if(returnHash.hash.Contains("task")){
 								WarningManager.AddWarning("MissionManager", string.Empty, 0, 0, "MissionManager");
@@ -492,20 +492,20 @@ public class NetDatatransformer : MonoBehaviour {
 								// The rank and elo fields are applied only when sent as strings;
 								// other shapes are ignored.
 								if(returnHash.hash["rank"].GetType() == typeof(string)){
-									object james19 = returnHash.hash["rank"];
-									if(!(james19 is string)){
-										james19 = (string) james19;
+									object rank = returnHash.hash["rank"];
+									if(!(rank is string)){
+										rank = (string) rank;
 									}
-									int.TryParse((string) james19, out PlayerData.singleTon.playerPvpLader);
+									int.TryParse((string) rank, out PlayerData.singleTon.playerPvpLader);
 								}
 							}
 							if(returnHash.hash.Contains("elo")){
 								if(returnHash.hash["elo"].GetType() == typeof(string)){
-									object james20 = returnHash.hash["elo"];
-									if(!(james20 is string)){
-										james20 = (string) james20;
+									object elo = returnHash.hash["elo"];
+									if(!(elo is string)){
+										elo = (string) elo;
 									}
-									int.TryParse((string) james20, out PlayerData.singleTon.playerPvpScore);
+									int.TryParse((string) elo, out PlayerData.singleTon.playerPvpScore);
 								}
 							}
 							if(returnHash.hash.Contains("has_frd_apply") && (returnHash.hash["has_frd_apply"] as string).Contains("true")){
@@ -532,10 +532,10 @@ public class NetDatatransformer : MonoBehaviour {
 							// chips and are then dropped.
 							if(returnHash.hash.Contains("tchips")){
 								if(returnHash.hash.Contains("chips")){
-									IEnumerator james21 = (returnHash.hash["tchips"] as Hashtable).GetEnumerator();
-									while (james21.MoveNext())
+									IEnumerator tchipsEntries = (returnHash.hash["tchips"] as Hashtable).GetEnumerator();
+									while (tchipsEntries.MoveNext())
 									{
-										DictionaryEntry hashEntry = (DictionaryEntry) james21.Current;
+										DictionaryEntry hashEntry = (DictionaryEntry) tchipsEntries.Current;
 										(returnHash.hash["chips"] as Hashtable)[hashEntry.Key as string] = hashEntry.Value as string;
 									}
 								} else {
