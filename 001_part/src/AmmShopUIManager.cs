@@ -40,9 +40,9 @@ public class AmmShopUIManager : MonoBehaviour {
 		// rows out of the table before it repositions.
 		yield return null;
 		
-		foreach(System.Collections.Generic.KeyValuePair<string, AmmItem> meow in ShopManager.singleTon.ammItemDic)
+		foreach(System.Collections.Generic.KeyValuePair<string, AmmItem> entry in ShopManager.singleTon.ammItemDic)
 		{
-			tempMissionData = meow.Value;
+			tempMissionData = entry.Value;
 			
 			newMissionDisplayer = (AmmItemDisplayer)GameObject.Instantiate(missionPrefab);
 			newMissionDisplayer.myTF.parent = missionRoot;

@@ -63,7 +63,7 @@ public class GiftUIManager : UnityEngine.MonoBehaviour
         // Waits one frame so the destroyed rows are gone before new ones are added.
         yield return null; //消去一frame。
         int totalCount = 0;
-        foreach (System.Collections.Generic.KeyValuePair<int, Gift> meow in GiftManager.singleTon.giftDic)
+        foreach (System.Collections.Generic.KeyValuePair<int, Gift> entry in GiftManager.singleTon.giftDic)
         {
             totalCount++;
             // At most 100 rows are built; any further gifts are not shown.
@@ -71,7 +71,7 @@ public class GiftUIManager : UnityEngine.MonoBehaviour
             {
                 break;
             }
-            tempMissionData = meow.Value;
+            tempMissionData = entry.Value;
             newMissionDisplayer = UnityEngine.Object.Instantiate(missionPrefab) as GiftDisplayer;
             newMissionDisplayer.myTF.parent = missionRoot;
             newMissionDisplayer.Inti(tempMissionData);

@@ -47,8 +47,8 @@ public class MissionUIManager : MonoBehaviour {
 		yield return null;
 		
 		
-		foreach (KeyValuePair<string, MissionData> meow in MissionManager.singleTon.missionDic) {
-			tempMissionData = meow.Value ;
+		foreach (KeyValuePair<string, MissionData> entry in MissionManager.singleTon.missionDic) {
+			tempMissionData = entry.Value ;
 			// Only missions with state 1 or 2 get a row; every other state is hidden.
 			if(tempMissionData.missionStat == 1 || tempMissionData.missionStat == 2 ){
 				newMissionDisplayer = Instantiate(missionPrefab) as MissionDisplayer;

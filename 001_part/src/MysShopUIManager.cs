@@ -85,12 +85,12 @@ public class MysShopUIManager : MonoBehaviour {
 		// Destroy takes effect at the end of the frame, so waiting one frame keeps the old
 		// children out of the table's reposition.
 		yield return null;
-		foreach(DictionaryEntry meow in goodHash)
+		foreach(DictionaryEntry entry in goodHash)
 		{
-			tempHash = meow.Value as Hashtable;
+			tempHash = entry.Value as Hashtable;
 			tempMissionData = new MysItem();
 			tempMissionData.Inti(tempHash);
-			tempMissionData.key = (string)meow.Key;
+			tempMissionData.key = (string)entry.Key;
 			newMissionDisplayer = (MysItemDisplayer)Instantiate(missionPrefab);
 			newMissionDisplayer.myTF.parent = missionRoot;
 			newMissionDisplayer.Inti(tempMissionData);

@@ -33,11 +33,11 @@ public class ShopManager : MonoBehaviour {
 	public virtual void IntiAmmItem(Hashtable data) {
 		ammItemList.Clear();
 		ammItemDic.Clear();
-		foreach(DictionaryEntry meow in data)
+		foreach(DictionaryEntry entry in data)
 		{
 			AmmItem newItem = new AmmItem();
-			newItem.Inti(meow.Value as Hashtable);
-			newItem.key = meow.Key as string;
+			newItem.Inti(entry.Value as Hashtable);
+			newItem.key = entry.Key as string;
 			ammItemList.Add(newItem);
 			ammItemDic[newItem.key] = newItem;
 		}
@@ -52,11 +52,11 @@ public class ShopManager : MonoBehaviour {
 		{
 			ResetAmmItemBuyCount();
 		}
-		foreach(DictionaryEntry meow in data)
+		foreach(DictionaryEntry entry in data)
 		{
-			if(ammItemDic.ContainsKey(meow.Key as string))
+			if(ammItemDic.ContainsKey(entry.Key as string))
 			{
-				ammItemDic[meow.Key as string].todayBrought = int.Parse(meow.Value as string);
+				ammItemDic[entry.Key as string].todayBrought = int.Parse(entry.Value as string);
 			}
 		}
 	}

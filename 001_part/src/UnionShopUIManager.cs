@@ -113,17 +113,17 @@ public class UnionShopUIManager : MonoBehaviour
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(goodHash);
 		while (enumerator.MoveNext())
 		{
-			DictionaryEntry meow = (DictionaryEntry)enumerator.Current;
-			Hashtable tempHash = meow.Value as Hashtable;
-			UnityRuntimeServices.Update(enumerator, meow);
+			DictionaryEntry entry = (DictionaryEntry)enumerator.Current;
+			Hashtable tempHash = entry.Value as Hashtable;
+			UnityRuntimeServices.Update(enumerator, entry);
 			UnionItem tempMissionData = new UnionItem();
 			tempMissionData.Inti(tempHash);
 			UnionItem unionItem = tempMissionData;
 			object key;
-			if (!((key = meow.Key) is string))
+			if (!((key = entry.Key) is string))
 				key = RuntimeServices.Coerce(key, typeof(string));
 			unionItem.key = (string)key;
-			UnityRuntimeServices.Update(enumerator, meow);
+			UnityRuntimeServices.Update(enumerator, entry);
 			unionItemList.Add(tempMissionData);
 		}
 		// The second tab lists every item the player holds. "shop2" gives how many of each have
@@ -184,7 +184,7 @@ public class UnionShopUIManager : MonoBehaviour
 		// Destroy takes effect at the end of the frame, so waiting one frame stops the old rows
 		// from being counted when the table is repositioned.
 		yield return null;
-		UnionItem meow = null;
+		UnionItem item = null;
 		UnionShopDisplayer newMissionDisplayer = null;
 		if (curGroup == 0)
 		{
@@ -194,11 +194,11 @@ public class UnionShopUIManager : MonoBehaviour
 				object currentItem;
 				if (!((currentItem = enumerator2.Current) is UnionItem))
 					currentItem = RuntimeServices.Coerce(currentItem, typeof(UnionItem));
-				meow = (UnionItem)currentItem;
+				item = (UnionItem)currentItem;
 				newMissionDisplayer = (UnionShopDisplayer)UnityEngine.Object.Instantiate(missionPrefab);
 				newMissionDisplayer.myTF.parent = missionRoot;
-				newMissionDisplayer.Inti(meow);
-				UnityRuntimeServices.Update(enumerator2, meow);
+				newMissionDisplayer.Inti(item);
+				UnityRuntimeServices.Update(enumerator2, item);
 				((Component)newMissionDisplayer).gameObject.SetActive(true);
 			}
 		}
@@ -210,11 +210,11 @@ public class UnionShopUIManager : MonoBehaviour
 				object currentItem2;
 				if (!((currentItem2 = enumerator3.Current) is UnionItem))
 					currentItem2 = RuntimeServices.Coerce(currentItem2, typeof(UnionItem));
-				meow = (UnionItem)currentItem2;
+				item = (UnionItem)currentItem2;
 				newMissionDisplayer = (UnionShopDisplayer)UnityEngine.Object.Instantiate(missionPrefab2);
 				newMissionDisplayer.myTF.parent = missionRoot;
-				newMissionDisplayer.Inti(meow);
-				UnityRuntimeServices.Update(enumerator3, meow);
+				newMissionDisplayer.Inti(item);
+				UnityRuntimeServices.Update(enumerator3, item);
 				((Component)newMissionDisplayer).gameObject.SetActive(true);
 			}
 		}
