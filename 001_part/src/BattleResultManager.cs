@@ -132,7 +132,7 @@ public class BattleResultManager : MonoBehaviour
 		for(i = 0; i < finishAnimators.Length; ++ i)
 			finishAnimators[i].SendMessage("Play", true, SendMessageOptions.DontRequireReceiver);
 			
-		if (GlobalOption.gameMode == 0)
+		if (GlobalOption.gameMode == (int)GameModes.PVE)
 		{
 			if (isWin)
 			{
@@ -161,7 +161,7 @@ public class BattleResultManager : MonoBehaviour
 		
 		WWWForm form = new WWWForm();
 		NetDataHash resultHash = new NetDataHash();
-		if (GlobalOption.gameMode == 0)
+		if (GlobalOption.gameMode == (int)GameModes.PVE)
 		{
 			if (isWin)	form.AddField("iswin", 1);
 			else		form.AddField("iswin", 0);
@@ -449,7 +449,7 @@ public class BattleResultManager : MonoBehaviour
 			
 			// Friend requests are offered only in modes 0, 2, 3 and 5. YieldAskFriend then skips
 			// mode 5 again, so in practice the prompt appears only in 0, 2 and 3.
-			if (GlobalOption.gameMode == 0 ||
+			if (GlobalOption.gameMode == (int)GameModes.PVE ||
 				GlobalOption.gameMode == 2 ||
 				GlobalOption.gameMode == 3 ||
 				GlobalOption.gameMode == 5)
@@ -638,7 +638,7 @@ public class BattleResultManager : MonoBehaviour
 		quiting = true;
 		Time.timeScale = 1;
 		
-		if (GlobalOption.gameMode == 0)
+		if (GlobalOption.gameMode == (int)GameModes.PVE)
 			StartCoroutine(ApplicationLoader.singleTon.LoadLevel("LevelSelect"));
 		else if (GlobalOption.gameMode == 1)
 			StartCoroutine(ApplicationLoader.singleTon.LoadLevel("Pvp"));

@@ -242,7 +242,7 @@ public class GameManager : MonoBehaviour
 		enemyBaseZ = enemyBaseContainer.position.z;
 		
 		//asign the player's unit data
-		if(GlobalOption.gameMode == 0 || GlobalOption.gameMode == 2 || GlobalOption.gameMode == 3 || GlobalOption.gameMode == 6 || GlobalOption.gameMode == 13055)	//normal game
+		if(GlobalOption.gameMode == (int)GameModes.PVE || GlobalOption.gameMode == 2 || GlobalOption.gameMode == 3 || GlobalOption.gameMode == 6 || GlobalOption.gameMode == 13055)	//normal game
 		{
 			player.myFaction = GlobalOption.playerFaction;	
 			// Only as many units are copied as both the array and the stored list can hold, so

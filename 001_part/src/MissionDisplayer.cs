@@ -121,7 +121,7 @@ using System.Text.RegularExpressions;
 						LevelSelectManager.selectCamp = LevelManager.singleTon.myCampDic[tempLevel.myCampkey];
 					}
 					
-					GlobalOption.gameMode = 0;	
+					GlobalOption.gameMode = (int)GameModes.PVE;	
 					StartCoroutine(ApplicationLoader.singleTon.LoadLevel("LevelSelect"));				
 				}
 				else
@@ -142,7 +142,7 @@ using System.Text.RegularExpressions;
 						LevelSelectManager.selectCamp = tempCamp;					
 					}				
 					
-					GlobalOption.gameMode = 0;	
+					GlobalOption.gameMode = (int)GameModes.PVE;	
 					StartCoroutine(ApplicationLoader.singleTon.LoadLevel("LevelSelect"));
 				}
 				

@@ -75,7 +75,7 @@ public virtual void ClickButton(){
 			GlobalOption.selectedLevel=myLevel;
 			GlobalOption.levelSelectByMission=true;
 			LevelSelectManager.selectCamp=LevelManager.singleTon.myCampDic[myLevel.myCampkey];
-			GlobalOption.gameMode=0;
+			GlobalOption.gameMode=(int)GameModes.PVE;
 			StartCoroutine(ApplicationLoader.singleTon.LoadLevel("LevelSelect"));
 		}
 	}
