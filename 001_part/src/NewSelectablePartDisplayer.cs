@@ -37,7 +37,7 @@ public class NewSelectablePartDisplayer : MonoBehaviour
             this.myEquip.isNewValue = false;
         this.myEquip = equip;
         // The icon is created lazily under the anchor the first time, then reused on later calls.
-        if (!(bool)((UnityEngine.Object)this.myIcon))
+        if (!this.myIcon)
             this.myIcon = GenricIcon.IntiAnIcon(this.myIconAchor);
         this.myIcon.Inti(this.myEquip, true);
         this.nameLabel.text = equip.RefleshNguiColorName(false);
@@ -71,25 +71,25 @@ public class NewSelectablePartDisplayer : MonoBehaviour
         // The object name starts with 0 for affordable and 1 for unaffordable, followed by the
         // rarity string, so sorting by name lists affordable parts first.
         if (UnityAssemblyManager.singleTon.ipLeft >= this.myIP)
-            ((UnityEngine.Object)this).name = RuntimeServices.op_Addition("0", this.myEquip.GetRarityString(true));
+            this.name = RuntimeServices.op_Addition("0", this.myEquip.GetRarityString(true));
         else
-            ((UnityEngine.Object)this).name = RuntimeServices.op_Addition("1", this.myEquip.GetRarityString(true));
+            this.name = RuntimeServices.op_Addition("1", this.myEquip.GetRarityString(true));
         // These checks are independent; any key that matches enables the reporter with its own
         // index.
-        if ((bool)((UnityEngine.Object)this.myTurtReporter) && this.myEquip.myAdvanceType.key == "AV-M3LT")
+        if (this.myTurtReporter && this.myEquip.myAdvanceType.key == "AV-M3LT")
         {
             this.myTurtReporter.myIndex = "BuildTank_4";
-            ((Behaviour)this.myTurtReporter).enabled = true;
+            this.myTurtReporter.enabled = true;
         }
-        if ((bool)((UnityEngine.Object)this.myTurtReporter) && this.myEquip.myAdvanceType.key == "JSt305-5")
+        if (this.myTurtReporter && this.myEquip.myAdvanceType.key == "JSt305-5")
         {
             this.myTurtReporter.myIndex = "BuildTank_6";
-            ((Behaviour)this.myTurtReporter).enabled = true;
+            this.myTurtReporter.enabled = true;
         }
-        if ((bool)((UnityEngine.Object)this.myTurtReporter) && this.myEquip.myAdvanceType.key == "ZJ10mmq-3")
+        if (this.myTurtReporter && this.myEquip.myAdvanceType.key == "ZJ10mmq-3")
         {
             this.myTurtReporter.myIndex = "BattleAgAg_Upgrade4";
-            ((Behaviour)this.myTurtReporter).enabled = true;
+            this.myTurtReporter.enabled = true;
         }
     }
     public virtual void LookDetail()
@@ -118,11 +118,11 @@ public class NewSelectablePartDisplayer : MonoBehaviour
     {
         // Waits one frame after setting the index before enabling the reporter, so it starts with
         // the new index.
-        if ((bool)((UnityEngine.Object)this.myTurtReporter) && this.myEquip.myRarity >= 3)
+        if (this.myTurtReporter && this.myEquip.myRarity >= 3)
         {
             this.myTurtReporter.myIndex = "BlackMarket_OneUp2";
             yield return null;
-            ((Behaviour)this.myTurtReporter).enabled = true;
+            this.myTurtReporter.enabled = true;
         }
     }
     public virtual void Main() {}

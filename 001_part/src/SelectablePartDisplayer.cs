@@ -65,12 +65,12 @@ public class SelectablePartDisplayer : MonoBehaviour
                 // The same 0 or 1 name prefix as the newer list, so affordable entries sort ahead
                 // of unaffordable ones.
                 this.infoLabel2.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(GlobalFormulaForEquipSystem.GetACutFormString(SelectablePartDisplayer.CSIPCost, "{l}", GlobalOption.langIndex), "\n"), this.myIP);
-                ((UnityEngine.Object)this).name = RuntimeServices.op_Addition("0", this.myEquip.GetRarityString(true));
+                this.name = RuntimeServices.op_Addition("0", this.myEquip.GetRarityString(true));
             }
             else
             {
                 this.infoLabel2.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("[ff0000]", GlobalFormulaForEquipSystem.GetACutFormString(SelectablePartDisplayer.CSIPCost, "{l}", GlobalOption.langIndex)), "\n"), this.myIP), "[-]");
-                ((UnityEngine.Object)this).name = RuntimeServices.op_Addition("1", this.myEquip.GetRarityString(true));
+                this.name = RuntimeServices.op_Addition("1", this.myEquip.GetRarityString(true));
             }
             // Only chassis and turrets set the third label; other part types keep whatever text it
             // already had.
@@ -81,17 +81,17 @@ public class SelectablePartDisplayer : MonoBehaviour
         }
         // This check runs even for an invalid slot and reads myEquip.myAdvanceType; a null part
         // is skipped.
-        if ((bool)((UnityEngine.Object)this.myTurtReporter) && this.myEquip != null && this.myEquip.myAdvanceType.key == "Chassic_T2")
+        if (this.myTurtReporter && this.myEquip != null && this.myEquip.myAdvanceType.key == "Chassic_T2")
         {
             this.myTurtReporter.myIndex = "BuildTank_4";
-            ((Behaviour)this.myTurtReporter).enabled = true;
+            this.myTurtReporter.enabled = true;
         }
         else
         {
-            if ((bool)((UnityEngine.Object)this.myTurtReporter) && this.myEquip != null && this.myEquip.myAdvanceType.key == "Turret_TB_Cannon_T1")
+            if (this.myTurtReporter && this.myEquip != null && this.myEquip.myAdvanceType.key == "Turret_TB_Cannon_T1")
             {
                 this.myTurtReporter.myIndex = "BuildTank_6";
-                ((Behaviour)this.myTurtReporter).enabled = true;
+                this.myTurtReporter.enabled = true;
             }
         }
     }
