@@ -347,7 +347,10 @@ public class TurtManager : MonoBehaviour
     }
     if(myCamera.activeSelf)
     {
-      if(curLessonPhase==0)
+      // A lesson without begin text shows an empty box, which hides the guide and the board.
+      if(curLessonPhase==0&&myLessons[curLessonIndex].beginBullshit.Length==0)
+        bullShirTextDisplayer.PushText(string.Empty);
+      else if(curLessonPhase==0)
         bullShirTextDisplayer.PushText(GlobalFormulaForEquipSystem.GetACutFormString(myLessons[curLessonIndex].beginBullshit[curLessonBullShitIndex],"{l}",GlobalOption.langIndex));
       else
         bullShirTextDisplayer.PushText(GlobalFormulaForEquipSystem.GetACutFormString(myLessons[curLessonIndex].endBullshit[curLessonBullShitIndex],"{l}",GlobalOption.langIndex));

@@ -41,10 +41,10 @@ public class J48TutorialTests
 	}
 
 	/// <summary>The "Upgrade" campaign of two lessons, a login whose reply holds the given progress, then the part screen with lesson 1's spot.</summary>
-	static TurtPosReporter UpgradeSpot(GameRun run, string done, int level = 5)
+	static TurtPosReporter UpgradeSpot(GameRun run, string done, int level = 5, string[] begin = null)
 	{
 		run.Start();
-		Guide(Lesson("Upgrade_1", "Upgrade", new[] { "Tap{l}点【强化】" }, "Good{l}很好"), Lesson("Upgrade_2", "Upgrade", new[] { "Pick{l}选择" }));
+		Guide(Lesson("Upgrade_1", "Upgrade", begin ?? new[] { "Tap{l}点【强化】" }, "Good{l}很好"), Lesson("Upgrade_2", "Upgrade", new[] { "Pick{l}选择" }));
 		run.LogIn("\"tutorial\":\"" + done + "\",\"level\":\"" + level + "\"");
 		Application.LoadLevel("PartManagement");
 		Engine.Frame();
@@ -103,6 +103,23 @@ public class J48TutorialTests
 			Assert.True(spot);
 			Assert.False(TurtManager.displaying);
 			Assert.Null(run.server.Last("user/update/tutorial/"));
+		}
+	}
+
+	[Fact]
+	public void ALessonWithoutBeginTextHidesTheGuideAndHandsOverAtOnce()
+	{
+		using (var run = new GameRun())
+		{
+			var spot = UpgradeSpot(run, "", 5, new string[0]);
+			var turt = TurtManager.singleTon;
+			Assert.True(TurtManager.displaying);
+			Assert.True(turt.playerControling);
+			Assert.False(turt.bullShirTextDisplayer.myGirl.enabled);
+			Assert.True(turt.talkingGroupTF.gameObject.activeSelf);
+			GameRun.Tap(spot);
+			Engine.RunUntil(() => false, 20);
+			Assert.Equal("很好", turt.bullShirTextDisplayer.myLabel.text);
 		}
 	}
 
