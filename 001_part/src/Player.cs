@@ -84,9 +84,9 @@ public class Player : MonoBehaviour {
             if (this.myUnitPrefab[Player.i]) {
                 this.validUnitList.Add(Player.i);
                 this.myUnitPrefab[Player.i].GetBonusFromPlayer(this);
-                // In RTS mode the preset time is scaled, e.g. 10 s with bonusBuildSpeed 1.5
-                // becomes 15 s. Otherwise the prefab's own buildTime is used.
-                if (this.rtsMode) this.myUnitBuildTime[Player.i] = this.myUnitBuildTime[Player.i] * this.bonusBuildSpeed; else this.myUnitBuildTime[Player.i] = this.myUnitPrefab[Player.i].buildTime;
+                // In RTS mode the preset time is scaled, e.g. 15 s with bonusBuildSpeed 1.5
+                // becomes 10 s. Otherwise the prefab's own buildTime is used.
+                if (this.rtsMode) this.myUnitBuildTime[Player.i] = this.myUnitBuildTime[Player.i] / this.bonusBuildSpeed; else this.myUnitBuildTime[Player.i] = this.myUnitPrefab[Player.i].buildTime;
             }
             Player.i++;
         }

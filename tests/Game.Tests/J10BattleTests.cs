@@ -173,6 +173,22 @@ public class J10BattleTests
 	}
 
 	[Fact]
+	public void AnRtsSideWithABuildSpeedBonusBuildsFaster()
+	{
+		using (var run = new GameRun())
+		{
+			Arrange(run);
+			var side = Engine.Spawn<Player>();
+			side.rtsMode = true;
+			side.myUnits = new[] { PlayerData.singleTon.playerUnits[0] };
+			side.myUnitBuildTime = new[] { 15f };
+			side.bonusBuildSpeed = 1.5f;
+			Engine.Frame();
+			Assert.Equal(10f, side.myUnitBuildTime[0], 3);
+		}
+	}
+
+	[Fact]
 	public void AHitUnitTurnsOnANearerAttacker()
 	{
 		using (var run = new GameRun())
