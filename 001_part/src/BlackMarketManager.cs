@@ -185,8 +185,8 @@ public class BlackMarketManager : MonoBehaviour
 		newEqArray.Clear();
 		newEq = null;
 
-		// Coins are deducted before gems are checked; if the gem charge fails the coin deduction
-		// is not refunded here.
+		// Both calls only check the balances (the server's reply sets them), so nothing is taken
+		// here when the gem check fails.
 		if ((PlayerData.singleTon.AddOrConsumeMoney((- item.moneyCost)) && PlayerData.singleTon.AddOrConsumeGem((- item.gemCost)))) {
 			var form = new WWWForm();
 			NetDataHash resultHash = new NetDataHash();

@@ -89,7 +89,7 @@ public class GiftPackageDisplayer : UnityEngine.MonoBehaviour
             if (!PlayerData.singleTon.CheckPaid())
                 return;
         }
-        // Gems are spent only after the VIP check passes; a negative amount means consume.
+        // The gem balance is checked only after the VIP check passes; the server's reply sets it.
         if (PlayerData.singleTon.CheckVIP(myData.clientKey))
         {
             // When the player cannot afford it, nothing is charged and no request is sent.
@@ -98,7 +98,7 @@ public class GiftPackageDisplayer : UnityEngine.MonoBehaviour
         }
         else
             return;
-        // Runs only after gems were taken, so the gem change comes before the server grant.
+        // Runs only after the gem check passed.
         StartCoroutine_Auto(GiftPackageManager.singleTon.GetGiftPacket(myData));   
     }
 }

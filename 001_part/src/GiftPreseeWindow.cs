@@ -99,8 +99,8 @@ public class GiftPreseeWindow : MonoBehaviour
             return;
         if (PlayerData.singleTon.CheckVIP(myData.clientKey))
         {
-            // Gems are taken on the client before the server call, and GetGiftPacket gives nothing
-            // back if the server refuses.
+            // The gem call only checks the balance; the server's reply sets it, so a refused
+            // request costs nothing.
             if (PlayerData.singleTon.AddOrConsumeGem(-myData.price))
                 StartCoroutine(GiftPackageManager.singleTon.GetGiftPacket(myData));
             else
