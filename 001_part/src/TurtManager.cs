@@ -348,10 +348,8 @@ public class TurtManager : MonoBehaviour
     if(myCamera.activeSelf)
     {
       // A lesson without begin text shows an empty box, which hides the guide and the board.
-      if(curLessonPhase==0&&myLessons[curLessonIndex].beginBullshit.Length==0)
-        bullShirTextDisplayer.PushText(string.Empty);
-      else if(curLessonPhase==0)
-        bullShirTextDisplayer.PushText(GlobalFormulaForEquipSystem.GetACutFormString(myLessons[curLessonIndex].beginBullshit[curLessonBullShitIndex],"{l}",GlobalOption.langIndex));
+      if(curLessonPhase==0)
+        bullShirTextDisplayer.PushText(myLessons[curLessonIndex].beginBullshit.Length==0?string.Empty:GlobalFormulaForEquipSystem.GetACutFormString(myLessons[curLessonIndex].beginBullshit[curLessonBullShitIndex],"{l}",GlobalOption.langIndex));
       else
         bullShirTextDisplayer.PushText(GlobalFormulaForEquipSystem.GetACutFormString(myLessons[curLessonIndex].endBullshit[curLessonBullShitIndex],"{l}",GlobalOption.langIndex));
     }
